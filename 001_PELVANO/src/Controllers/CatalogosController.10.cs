@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.AspNetCore.Mvc;
+using PELVANO.Models;
+using Microsoft.AspNetCore.Http;
+using PELVANO.Clases;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.IO;
+using System.Net;
+using Microsoft.AspNetCore.Hosting;
+using BCrypt.Net;
+
+namespace PELVANO.Controllers
+{
+    public partial class CatalogosController : Controller
+    {
+        
+
+        public IActionResult Edituser([FromBody]dynamic datos)
+        {
+            ClassMetodos metodos = new ClassMetodos();
+            ClassGetUpdate update = new ClassGetUpdate();
+            ClassGetInsert insert = new ClassGetInsert();
+            
+                string catalogo = datos["catalogo"].ToString();
+               int recurso = int.Parse(datos["recurso"].ToString());
+                int perfilid = int.Parse(datos["perfil"].ToString());
+                int imagenqruser = int.Parse(datos["imagenqruser"].ToString());
+                int userid = int.Parse(datos["id"].ToString());
+                int use = int.Parse(HttpContext.Session.GetString("USERID"));
+                int idperfil = int.Parse(HttpContext.Session.GetString("PERFILID"));
+                //consultando permisos
+                var dato = metodos.Permisos(idperfil, recurso);
+                var results = dato;
+                string code = Guid.NewGuid().ToString("N");
+                string newfilename ="";
+                if (dato["status"].ToString() == "1")
+                {
+                    JArray Datos = JArray.FromObject(results["info"]);
+                    var editar = int.Parse(Datos[0]["editar"].ToString());
+                    if (editar == 1)
+                    {
+                        datos.Remove("catalogo");
+                        datos.Remove("recurso");
+                        datos["user"] = use;
+                        datos["nameimgqr"] = newfilename;
+                        string imagenbase64 = datos["imagen"].Value;
+
+                        dynamic result = JsonConvert.DeserializeObject(imagenbase64);
+                        int count = 0;
+                        if (imagenbase64 != "")
+                        {
+                            count = result.Count;
+                        }
+                        
+                        if (count >0)
+                        {
+                           string tempdir = Path.Combine(_environment.WebRootPath, "uploads", "temp");
+                           string userdir = Path.Combine(_environment.WebRootPath, "img", "usuarios");
+                           string tempiamge = Path.Combine(tempdir, datos["nameimg"].ToString());
+                          string nevimage= Path.Combine(userdir, datos["nameimg"].ToString());
+                            if (EstaDentroDeCarpeta(tempdir, tempiamge) && EstaDentroDeCarpeta(userdir, nevimage))
+                            {
+                                System.IO.File.Move(tempiamge, nevimage);
+                            }
+                        }
+
+                        JObject objetosql = (JObject)datos;
+                        var sql = update.Update(catalogo);
+                      //AKI ACTUALIZANDO CONTRASEÑA
+                                 string Contrasena= datos["passworud"].ToString();
+                               var key = Encrypt.Token(); 
+                                if(Contrasena !=""){
+                                    var decriptar = Encrypt.DecriptedAES(key, Contrasena);
+                                    var salt = BCrypt.Net.BCrypt.HashPassword(decriptar, SaltRevision.Revision2B);
+                                    datos["passworud"] = salt;
+                                }
+                      
+                        dato = metodos.Consultatablas(sql,objetosql);
+                        if (int.Parse(dato["status"].ToString()) == 1)
+                        {
+                            int idusuario = userid;
+                            var sql2 = update.Update("usuariosperfiles");
+                           
+                            JObject datou = new JObject();
+                            datou["idUsuarios"] = idusuario;
+                            datou["idPerfiles"] = perfilid;
+                            datou["user"] = use;
+                            dato = metodos.Consultatablas(sql2, datou);
+
+                            if(imagenqruser ==0){
+                                 newfilename = ClassCodigoQR.SHA1HashStringForUTF8String(code) + this.GenerateId().ToString() + ".png";
+                                 var datosqr = Encriptbase36.EncodeAsBase32String(idusuario.ToString(), true);
+                                var url = "http://sic.example/buscar/usuario/" + WebUtility.UrlEncode(datosqr);
+                                var fileqr = Path.Combine(_environment.WebRootPath, "img", "usuariosqr", newfilename);
+                                      
+
+                                JObject qr = new JObject();
+                                qr["id_usuario"] = idusuario;
+                                qr["codqr"] = datosqr;
+                                qr["imagenqr"] = newfilename;
+                                qr["urlqr"] = url;
+
+                       var sql3 = insert.Insert("userqr");
+                       dato = metodos.Consultatablas(sql3, qr);
+                        ClassCodigoQR.GenerarCodigoQR(url, fileqr);
+                        
+                            }
+                            
+
+                        }
+                            
+                       
+                        dato["msg"] = "Se Actualizo Correctamente";
+                        
+                    }
+
+                }
+                return Json(dato);
+
+        }
+
+        private static bool EstaDentroDeCarpeta(string carpeta, string ruta)
+        {
+            string raiz = Path.GetFullPath(carpeta).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(ruta).StartsWith(raiz, StringComparison.Ordinal);
+        }
+
+
+      
+
+    }
+}

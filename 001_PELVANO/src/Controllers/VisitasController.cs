@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Http;
+
+using Microsoft.Extensions.Configuration;
+
+using PELVANO.Clases;
+using Newtonsoft.Json.Linq;
+
+namespace PELVANO.Controllers
+{
+    [Route("[controller]")]
+    [ApiController]
+    public class VisitasController:ControllerBase
+    {
+
+        [HttpGet]
+        public IActionResult Get()
+        {
+            ClassMetodos datos = new ClassMetodos();
+            ClassGetSelect metodos = new ClassGetSelect();
+            string datosConsulta =  metodos.Select("selectvisitacces");
+            JObject jsonPasar = new JObject();
+            var elemHost = datos.Consultajs(datosConsulta, jsonPasar);
+            JArray ist =  JArray.FromObject(elemHost["info"]);
+            return new JsonResult(ist);
+        }
+
+
+        [HttpPost]
+        public IActionResult Post([FromBody] JObject datos)
+        {
+
+            ClassMetodos metodos = new ClassMetodos();
+            ClassGetCatalogos datosC = new ClassGetCatalogos();
+            string datosConsulta = datosC.Catalogos("visitasapi");
+            Dictionary<string, dynamic> total = metodos.Consultatablas(datosConsulta, datos);
+
+
+
+            return new JsonResult(total);
+        }
+
+        [HttpPut]
+        public void Put([FromBody] JObject datos)
+        {
+
+        ClassMetodos metodos = new ClassMetodos();
+            ClassGetUpdate datosC = new ClassGetUpdate();
+            string datosConsulta = datosC.Update("visitasupapi");
+            Dictionary<string, dynamic> total = metodos.Consultajs(datosConsulta, datos);
+
+            
+
+        }
+
+        [HttpDelete("{id}")]
+        public void Delete(int id)
+        {
+        }
+
+
+
+    }
+}
