@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Mvc;
-using PELVANO.Models;
 using Microsoft.AspNetCore.Http;
 using PELVANO.Clases;
 using Newtonsoft.Json;
@@ -90,7 +89,7 @@ namespace PELVANO.Controllers
                             dato = metodos.Consultatablas(sql2, datou);
 
                             if(imagenqruser ==0){
-                                 newfilename = ClassCodigoQR.SHA1HashStringForUTF8String(code) + this.GenerateId().ToString() + ".png";
+                                 newfilename = ClassCodigoQR.SHA1HashStringForUTF8String(code) + GenerateId().ToString() + ".png";
                                  var datosqr = Encriptbase36.EncodeAsBase32String(idusuario.ToString(), true);
                                 var url = "http://sic.example/buscar/usuario/" + WebUtility.UrlEncode(datosqr);
                                 var fileqr = Path.Combine(_environment.WebRootPath, "img", "usuariosqr", newfilename);

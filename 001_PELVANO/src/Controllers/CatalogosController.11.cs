@@ -18,7 +18,6 @@ using MySql.Data.MySqlClient;
 using PELVANO.Clases;
 using QRCoder;
 using ZXing;
-using ZXing.Windows.Compatibility;
 using ZXing.Common;
 using System.Drawing.Imaging;
 using System.Data.SqlClient;

@@ -280,8 +280,9 @@ namespace PELVANO.Controllers
 
             ClassGetCatalogos cgc = new ClassGetCatalogos();
 
-            // The result of this catalog lookup is not passed to the view.
+            // The asset's history goes to the view under "log".
             var Consulta12 = cgc.Catalogos("logactivo");
+            lolo[0].Add("log", cmx.Consultajs(Consulta12, new JObject(new JProperty("id_activo", id))));
 
             ViewBag.ident = id;
 

@@ -11,7 +11,7 @@ using static Microsoft.EntityFrameworkCore.DbLoggerCategory;
 
 namespace PELVANO.Controllers
 {
-    public class CatalogosController : Controller
+    public partial class CatalogosController : Controller
     {
        
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using PELVANO.Models;
 using PELVANO.Clases;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;

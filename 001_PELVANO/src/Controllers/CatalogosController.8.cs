@@ -50,7 +50,7 @@ namespace PELVANO.Controllers
                      string nameoldfile = Path.GetFileName(nameimg);
                     string fileName = Path.Combine(_environment.WebRootPath, "uploads", "temp", nameoldfile.ToString());
                     string newfile = Path.Combine(_environment.WebRootPath, "img", "usuarios", nameoldfile.ToString());
-                    File.Move(fileName, newfile);
+                    System.IO.File.Move(fileName, newfile);
                     }
 
                    

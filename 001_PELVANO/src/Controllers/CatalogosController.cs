@@ -14,7 +14,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace PELVANO.Controllers
 {
-    public class CatalogosController : Controller
+    public partial class CatalogosController : Controller
     {
         private readonly IHostingEnvironment _environment;
         public ActionResult Index()

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Mvc.Rendering;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Catalogos_Eliminar__ViewStart), @"mvc.1.0.view", @"/Views/Catalogos/Eliminar/_ViewStart.cshtml")]
 namespace AspNetCore
 {
     #line hidden

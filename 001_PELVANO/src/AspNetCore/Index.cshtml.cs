@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.Localization;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Catalogos_Index), @"mvc.1.0.view", @"/Views/Catalogos/Index.cshtml")]
 namespace AspNetCore
 {
     #line hidden

@@ -1,4 +1,5 @@
 #pragma checksum "/Views/Catalogos/Insertar/Activos.cshtml" "{ff1816ec-aa5e-4d10-87f7-6f4963833460}" "950acbc84951e88b43244fcece6a36326fa592a6"
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Catalogos_Insertar_Activos), @"mvc.1.0.view", @"/Views/Catalogos/Insertar/Activos.cshtml")]
 namespace AspNetCore
 {
 	#line hidden

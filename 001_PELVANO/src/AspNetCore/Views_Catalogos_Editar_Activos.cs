@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Mvc;
 #line hidden
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Catalogos_Editar_Activos), @"mvc.1.0.view", @"/Views/Catalogos/Editar/Activos.cshtml")]
 namespace AspNetCore {
     /// <summary>
     /// Placeholder page: it only sets the title and writes the heading 'activos'.

@@ -9,6 +9,7 @@ using System.Data;
 #line hidden
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Catalogos_Auditoria), @"mvc.1.0.view", @"/Views/Catalogos/Auditoria.cshtml")]
 namespace AspNetCore {
     /// <summary>
     /// Page for the catalogue resource named in the route: it loads records into a DataTable,

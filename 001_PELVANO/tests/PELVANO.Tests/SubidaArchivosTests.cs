@@ -1,0 +1,39 @@
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace PELVANO.Tests
+{
+    public class SubidaArchivosTests : IClassFixture<WebApplicationFactory<Program>>
+    {
+        private readonly WebApplicationFactory<Program> fabrica;
+
+        public SubidaArchivosTests(WebApplicationFactory<Program> fabrica)
+        {
+            this.fabrica = fabrica;
+        }
+
+        [Fact]
+        public async Task Uploadfile_guarda_el_archivo_en_uploads_temp()
+        {
+            HttpClient cliente = fabrica.CreateClient();
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            form.Add(new ByteArrayContent(new byte[] { 37, 80, 68, 70, 45 }), "file", "documento.pdf");
+
+            HttpResponseMessage respuesta = await cliente.PostAsync("/Subida_archivos/Uploadfile", form);
+            JObject json = JObject.Parse(await respuesta.Content.ReadAsStringAsync());
+
+            Assert.Equal(1, (int)json["status"]);
+            Assert.EndsWith(".pdf", (string)json["filename"]);
+            string raiz = fabrica.Services.GetRequiredService<IWebHostEnvironment>().WebRootPath;
+            string ruta = Path.Combine(raiz, "uploads", "temp", (string)json["filename"]);
+            Assert.Equal(new byte[] { 37, 80, 68, 70, 45 }, File.ReadAllBytes(ruta));
+            File.Delete(ruta);
+        }
+    }
+}
