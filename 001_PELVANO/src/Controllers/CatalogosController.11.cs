@@ -36,7 +36,7 @@ namespace PELVANO.Controllers
             try
             {
                 MySqlCommand cmd;
-                string SQLEqu = " insert into perfilesrecursos (tipo_asignacion,id_referencia,idRecursos,consultar,agregar,eliminar,editar,denegar,status) values (@tipo,@referencia,@recursoi,@checkconi,@checkaddi,@checkediti,@checkdeleti,@checkdeny,1) ";
+                string SQLEqu = " insert into perfilesrecursos (tipo_asignacion,id_referencia,idRecursos,consultar,agregar,editar,eliminar,denegar,status) values (@tipo,@referencia,@recursoi,@checkconi,@checkaddi,@checkediti,@checkdeleti,@checkdeny,1) ";
 
                 for (int x = res.Count, i = 0; i < x; i++)
                 {

@@ -2,18 +2,18 @@ using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace PELVANO.Tests
 {
-    public class SubidaArchivosTests : IClassFixture<WebApplicationFactory<Program>>
+    [Collection("App")]
+    public class SubidaArchivosTests
     {
-        private readonly WebApplicationFactory<Program> fabrica;
+        private readonly Fabrica fabrica;
 
-        public SubidaArchivosTests(WebApplicationFactory<Program> fabrica)
+        public SubidaArchivosTests(Fabrica fabrica)
         {
             this.fabrica = fabrica;
         }
