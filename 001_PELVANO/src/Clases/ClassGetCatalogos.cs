@@ -30,7 +30,7 @@ namespace PELVANO.Clases
 						" LEFT JOIN persona AS P ON AB.id_clave_interna = P.clave_interna"+
 						" LEFT  JOIN categoria AS C ON AB.id_categoria = C.id"+
 						" LEFT  join status_inventario AS SI on AB.status = SI.id"+
-                        " INNER JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv"+
+                        " LEFT JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv"+
 						" order by AB.id desc,AB.descripcion",
                  ["usuarios"] = @"SELECT P.clave_interna AS ' &num;Colaborador',CONCAT(P.paterno,' ',P.materno,' ',P.nombre) AS 'Nombre Completo',A.nombre AS '&Aacute;rea'  ,D.nombre as Departamento,CONCAT(PJ.paterno,' ',PJ.materno,' ',PJ.nombre) AS 'Jefe Directo' ,
                                 CONCAT('<a href=''#'' data-toggle=''tooltip'' data-original-title=''Editar'' onclick=''javascript: show_modal(','" + ch + "','/Catalogos/Editar/" + nombre + "/', P.persona_id,'','" + ch + "',',3);return false''  class=''btn btn-sm btn-icon btn-pure btn-default on-default edit-row clsseditar''  ><i class=''fas fa-pencil-alt text-inverse m-r-10''></i></a>',"+

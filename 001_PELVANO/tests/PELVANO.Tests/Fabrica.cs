@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -25,6 +26,8 @@ namespace PELVANO.Tests
     public class Fabrica : WebApplicationFactory<Program>
     {
         public const string Cadena = "server=127.0.0.1;port=3306;database=pelvano_pruebas;user=pelvano;password=pelvano;CharSet=utf8mb4";
+        public const string CadenaMSSQL = "Server=127.0.0.1,14331;Database=PELVANO_Requisiciones;User Id=pelvano;Password=pelvano;Encrypt=False;";
+        private readonly Process erp;
 
         public Fabrica()
         {
@@ -36,6 +39,17 @@ namespace PELVANO.Tests
                 new MySqlCommand(File.ReadAllText(Path.Combine(baseDatos, "esquema.sql")), con).ExecuteNonQuery();
                 new MySqlCommand(File.ReadAllText(Path.Combine(baseDatos, "datos.sql")), con).ExecuteNonQuery();
             }
+            //El sustituto del SQL Server del ERP (stubs/SqlServerStandIn), en un puerto de pruebas
+            string sustituto = Path.Combine(Raiz(), "stubs", "SqlServerStandIn", "bin", "Debug", "net10.0", "SqlServerStandIn.dll");
+            erp = Process.Start(new ProcessStartInfo("dotnet", "\"" + sustituto + "\" 14331") { RedirectStandardOutput = true });
+            erp.StandardOutput.ReadLine();
+            erp.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            erp.Kill();
+            base.Dispose(disposing);
         }
 
         public static string Raiz()
@@ -51,7 +65,7 @@ namespace PELVANO.Tests
         protected override void ConfigureWebHost(IWebHostBuilder builder)
         {
             builder.ConfigureAppConfiguration((contexto, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:MySQL"] = Cadena }));
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:MySQL"] = Cadena, ["ConnectionStrings:MSSQL"] = CadenaMSSQL }));
         }
 
         //Cliente con cookies que entra por /Login/Access con la contraseña cifrada como la pagina
