@@ -58,6 +58,9 @@ namespace PELVANO.Controllers
         [HttpDelete("{id}")]
         public void Delete(int id)
         {
+            ClassMetodos metodos = new ClassMetodos();
+            ClassGetDelete datosC = new ClassGetDelete();
+            Dictionary<string, dynamic> total = metodos.Consultajs(datosC.Delete("visitas"), new JObject(new JProperty("ident", id)));
         }
 
 
