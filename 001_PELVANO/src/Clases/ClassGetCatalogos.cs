@@ -160,7 +160,7 @@ namespace PELVANO.Clases
 										INNER JOIN persona AS P ON P.clave_interna=AB.id_clave_interna
                                         INNER JOIN persona AS PA ON PA.clave_interna=AB.id_clave_interna_asignado
 										INNER JOIN categoria AS C ON C.id=AB.id_categoria
-                                        INNER JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv
+                                        LEFT JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv
 										WHERE AB.status=3 and P.persona_id=@iduser;",
                  ["auditoria_activos"] = @"select Numero_Recepcion,Linea_Articuloen_Recepcion,ID_Articulo,Fecha_Recepcion from activos_base 
                                            where Numero_Recepcion=@nrecepcion and Fecha_Recepcion=@fecha_recepcion",
@@ -208,7 +208,7 @@ namespace PELVANO.Clases
                                         INNER JOIN persona AS P ON P.clave_interna=AB.id_clave_interna
                                         INNER JOIN persona AS PA ON PA.clave_interna=AB.id_clave_interna_asignado
                                         INNER JOIN categoria AS C ON C.id=AB.id_categoria
-                                        INNER JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv
+                                        LEFT JOIN ubicacion_activos AS UA ON AB.AdDiv=UA.AdDiv
                                         WHERE AB.status=1  and P.persona_id=@iduser;",
                 ["departamentosxlocacion"] = @"select S.nombre AS Locacion,A.nombre AS Area,concat(D.nombre ,ifnull(concat(' (',(SELECT nombre FROM departamento WHERE D.id_departamento_padre=departamento_id),')'),'')) AS Departamento, concat(P.paterno, ' ',P.materno, ' ',P.nombre) AS Responsable,
                                             CONCAT('<a href=''#'' data-toggle=''tooltip'' data-original-title=''Editar'' onclick=''javascript: show_modal(','" + ch + "','/Catalogos/Editar/" + nombre + "/', DXL.id,'','" + ch + "',',3);return false''  class=''btn btn-sm btn-icon btn-pure btn-default on-default edit-row clsseditar''  ><i class=''fas fa-pencil-alt text-inverse m-r-10''></i></a>',"+
