@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Net.Http;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
@@ -14,6 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PELVANO.Clases;
 using Xunit;
+using ZXing;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -105,6 +109,19 @@ namespace PELVANO.Tests
                 clave, BCrypt.Net.BCrypt.HashPassword(password, BCrypt.Net.SaltRevision.Revision2B), departamento, jefe));
             Sql("INSERT INTO usuariosperfiles (idUsuarios,idPerfiles) VALUES (@p0,@p1)", id, perfil);
             return id;
+        }
+
+        //Texto del codigo QR de un PNG
+        public static string LeerQR(string ruta)
+        {
+            using (Bitmap imagen = new Bitmap(ruta))
+            {
+                BitmapData bits = imagen.LockBits(new Rectangle(0, 0, imagen.Width, imagen.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                byte[] pixeles = new byte[bits.Stride * imagen.Height];
+                Marshal.Copy(bits.Scan0, pixeles, 0, pixeles.Length);
+                imagen.UnlockBits(bits);
+                return new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(pixeles, imagen.Width, imagen.Height, RGBLuminanceSource.BitmapFormat.BGRA32))?.Text;
+            }
         }
 
         public static object Valor(string sql, params object[] valores)

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
@@ -14,7 +11,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PELVANO.Clases;
 using Xunit;
-using ZXing;
 
 namespace PELVANO.Tests
 {
@@ -58,25 +54,13 @@ namespace PELVANO.Tests
                 ["passworud"] = password == "" ? "" : Encrypt.EncryptString(password, Encrypt.Token()) };
         }
 
-        private static string LeerQR(string ruta)
-        {
-            using (Bitmap imagen = new Bitmap(ruta))
-            {
-                BitmapData bits = imagen.LockBits(new Rectangle(0, 0, imagen.Width, imagen.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-                byte[] pixeles = new byte[bits.Stride * imagen.Height];
-                Marshal.Copy(bits.Scan0, pixeles, 0, pixeles.Length);
-                imagen.UnlockBits(bits);
-                return new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(pixeles, imagen.Width, imagen.Height, RGBLuminanceSource.BitmapFormat.BGRA32))?.Text;
-            }
-        }
-
         //Lee y borra el PNG del QR del colaborador; regresa el texto leido y la URL guardada
         private string[] QR(int id)
         {
             DataTable qr = Fabrica.Sql("SELECT imagenqr,urlqr FROM usuarios_codqr WHERE id_usuario=@p0", id);
             Assert.Equal(1, qr.Rows.Count);
             string ruta = Img("usuariosqr", qr.Rows[0]["imagenqr"].ToString());
-            string leido = LeerQR(ruta);
+            string leido = Fabrica.LeerQR(ruta);
             File.Delete(ruta);
             return new[] { leido, qr.Rows[0]["urlqr"].ToString() };
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -8,7 +7,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using ZXing;
 
 namespace PELVANO.Tests
 {
@@ -34,26 +32,6 @@ namespace PELVANO.Tests
             return new { nombre, comentario = "Junta", fecha = "20300120", hora = "09:15", cantidad = "2", anfitrion = "Admin", recurso = "38", catalogo = "visitas" };
         }
 
-        private static string LeerQR(string ruta)
-        {
-            using (Bitmap imagen = new Bitmap(ruta))
-            {
-                byte[] rgb = new byte[imagen.Width * imagen.Height * 3];
-                for (int y = 0, i = 0; y < imagen.Height; y++)
-                {
-                    for (int x = 0; x < imagen.Width; x++)
-                    {
-                        Color c = imagen.GetPixel(x, y);
-                        rgb[i++] = c.R;
-                        rgb[i++] = c.G;
-                        rgb[i++] = c.B;
-                    }
-                }
-                Result leido = new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(rgb, imagen.Width, imagen.Height, RGBLuminanceSource.BitmapFormat.RGB24));
-                return leido?.Text;
-            }
-        }
-
         [Fact]
         public async Task Insertvisita_guarda_la_visita_y_su_QR_con_el_codigo()
         {
@@ -64,7 +42,7 @@ namespace PELVANO.Tests
             string imagenqr = (string)respuesta["imagenqr"];
             string ruta = Path.Combine(Fabrica.Raiz(), "001_PELVANO", "src", "wwwroot", "img", "visitasqr", imagenqr);
             DataTable fila = Fabrica.Sql("SELECT qr_code,access,id_user,date_format(datestart,'%Y%m%d') AS fecha FROM visitas WHERE nombre='Visita alta' AND urlimage=@p0", imagenqr);
-            string leido = LeerQR(ruta);
+            string leido = Fabrica.LeerQR(ruta);
             File.Delete(ruta);
             Assert.Equal(1, (int)respuesta["status"]);
             Assert.Equal(1, fila.Rows.Count);
