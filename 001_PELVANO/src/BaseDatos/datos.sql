@@ -1,5 +1,6 @@
 -- PELVANO: seed that signing in needs (load after esquema.sql). Administrator: user 1000,
--- password admin123 (bcrypt), profile 1 "Administrador" with every right on every resource.
+-- password admin123 (bcrypt), profile 1 "Administrador" with every right that has a screen:
+-- no Ingresar on the audit page and the asset grids (18, 21-32), no edit or delete on activos (19).
 SET NAMES utf8mb4;
 
 INSERT INTO status_inventario (id, nombre, comentario) VALUES
@@ -30,7 +31,7 @@ INSERT INTO recursos (idRecursos, id_recurso_padre, nombre, url, icono, orden, a
 (2,0,'Activos','','<i class=''mdi mdi-laptop''></i>',2,1,1,1),
 (3,0,'Administración','','<i class=''mdi mdi-settings''></i>',3,1,1,1),
 (4,3,'Permisos (edición)','/Catalogos/V1/permisos/4','',4,0,2,1),
-(5,1,'Puestos','/Catalogos/V1/puestos/5','',5,0,1,1),
+(5,1,'Puestos','/Catalogos/V1/puestos/8','',5,0,1,1),
 (6,1,'Áreas','/Catalogos/V1/area/6','',6,0,1,1),
 (7,1,'Departamentos','/Catalogos/V1/departamento/7','',7,0,1,1),
 (8,3,'Perfiles','/Catalogos/V1/perfiles/8','',8,0,1,1),
@@ -41,7 +42,7 @@ INSERT INTO recursos (idRecursos, id_recurso_padre, nombre, url, icono, orden, a
 (13,1,'Notificaciones','/Catalogos/V1/notificaciones/13','',13,0,1,1),
 (14,1,'Autorizadores','/Catalogos/V1/autorizadores/14','',14,0,1,1),
 (15,1,'Dictaminadores','/Catalogos/V1/dictaminadores/15','',15,0,1,1),
-(16,1,'Sucursales','/Catalogos/V1/sucursales/16','',16,0,1,1),
+(16,1,'Sucursales','/Catalogos/V1/sucursales/9','',16,0,1,1),
 (18,2,'Auditoría de activos','/Catalogos/V1/auditoria_activos/18','',18,0,1,1),
 (19,2,'Activos','/Catalogos/V1/activos/19','',19,0,1,1),
 (20,3,'Permisos','/Catalogos/V1/permisos/20','',20,0,1,1),
@@ -61,4 +62,5 @@ INSERT INTO recursos (idRecursos, id_recurso_padre, nombre, url, icono, orden, a
 (38,3,'Visitas','/Catalogos/V1/visitas/38','',38,0,1,1);
 
 INSERT INTO perfilesrecursos (tipo_asignacion, id_referencia, idRecursos, consultar, agregar, editar, eliminar, denegar, status)
-SELECT 2, 1, idRecursos, 1, 1, 1, 1, 0, 1 FROM recursos ORDER BY idRecursos;
+SELECT 2, 1, idRecursos, 1, IF(idRecursos = 18 OR idRecursos BETWEEN 21 AND 32, 0, 1), IF(idRecursos = 19, 0, 1), IF(idRecursos = 19, 0, 1), 0, 1
+FROM recursos ORDER BY idRecursos;

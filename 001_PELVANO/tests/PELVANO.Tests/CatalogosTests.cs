@@ -27,6 +27,9 @@ namespace PELVANO.Tests
             Assert.Equal(new[] { "Nombre", "Descripcion", "Acciones" }, respuesta["info"]["encabezado"].Select(c => (string)c["title"]));
             Assert.Contains(respuesta["info"]["contenido"], fila => (string)fila["Nombre"] == "Administrador");
             Assert.Equal(1, (int)respuesta["permisos"]["info"][0]["ver"]);
+            //Los grids de activos no tienen vista de Ingresar: el administrador no tiene agregar
+            JToken misactivos = await Fabrica.Post(cliente, "/catalogos/Catalogs", new { recurso = "misactivos", id = 21 });
+            Assert.Equal(0, (int)misactivos["permisos"]["info"][0]["agregar"]);
         }
 
         [Fact]
