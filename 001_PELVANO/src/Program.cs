@@ -12,6 +12,9 @@ var app = builder.Build();
 ClassConnexionMySQL.CadenaConexion = app.Configuration.GetConnectionString("MySQL");
 ClassConnexionMSSQL.CadenaConexion = app.Configuration.GetConnectionString("MSSQL");
 Encrypt.Clave = app.Configuration["Encrypt:Clave"];
+ClassMetodos.ServidorCorreo = app.Configuration["Correo:Servidor"];
+ClassMetodos.PuertoCorreo = app.Configuration.GetValue<int>("Correo:Puerto");
+ClassMetodos.SslCorreo = app.Configuration.GetValue<bool>("Correo:Ssl");
 
 app.UseStaticFiles();
 app.UseRouting();

@@ -26,6 +26,11 @@ namespace PELVANO.Clases
     /// </summary>
     public class ClassMetodos : ClassConnexionMySQL
     {
+        //Servidor de correo (appsettings.json "Correo"), los asigna Program.cs
+        public static string ServidorCorreo;
+        public static int PuertoCorreo;
+        public static bool SslCorreo;
+
         public ClassMetodos() : base("")
         {
         }
@@ -453,11 +458,11 @@ namespace PELVANO.Clases
 
         public string Enviacorreos(string mailcolaborador, string mensajebody, string tituloSubject, JArray copiacorreo)
         {
-            SmtpClient client = new SmtpClient("smtp.office365.com");
+            SmtpClient client = new SmtpClient(ServidorCorreo);
 
             client.UseDefaultCredentials = false;
-            client.EnableSsl = true;
-            client.Port = 587;
+            client.EnableSsl = SslCorreo;
+            client.Port = PuertoCorreo;
 
             client.Credentials = new NetworkCredential("sistemas@empresa.example", "<SMTP_PASSWORD>");
 

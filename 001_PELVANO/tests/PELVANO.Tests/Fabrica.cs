@@ -8,6 +8,7 @@ using System.IO;
 using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -31,7 +32,9 @@ namespace PELVANO.Tests
     {
         public const string Cadena = "server=127.0.0.1;port=3306;database=pelvano_pruebas;user=pelvano;password=pelvano;CharSet=utf8mb4";
         public const string CadenaMSSQL = "Server=127.0.0.1,14331;Database=PELVANO_Requisiciones;User Id=pelvano;Password=pelvano;Encrypt=False;";
+        public static readonly string Correos = Path.Combine(Path.GetTempPath(), "pelvano-correos-" + Guid.NewGuid().ToString("N"));
         private readonly Process erp;
+        private readonly Process correo;
 
         public Fabrica()
         {
@@ -48,11 +51,22 @@ namespace PELVANO.Tests
             erp = Process.Start(new ProcessStartInfo("dotnet", "\"" + sustituto + "\" 14331") { RedirectStandardOutput = true });
             erp.StandardOutput.ReadLine();
             erp.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            //El sustituto del servidor de correo (aiosmtpd de Debian) guarda cada correo en el Maildir Correos
+            correo = Process.Start("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:25251 -c aiosmtpd.handlers.Mailbox " + Correos);
+            for (int i = 0; i < 50 && !Directory.Exists(Path.Combine(Correos, "new")); i++)
+            {
+                Thread.Sleep(100);
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
             erp.Kill();
+            correo.Kill();
+            if (Directory.Exists(Correos))
+            {
+                Directory.Delete(Correos, true);
+            }
             base.Dispose(disposing);
         }
 
@@ -69,7 +83,8 @@ namespace PELVANO.Tests
         protected override void ConfigureWebHost(IWebHostBuilder builder)
         {
             builder.ConfigureAppConfiguration((contexto, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:MySQL"] = Cadena, ["ConnectionStrings:MSSQL"] = CadenaMSSQL }));
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:MySQL"] = Cadena, ["ConnectionStrings:MSSQL"] = CadenaMSSQL,
+                    ["Correo:Servidor"] = "127.0.0.1", ["Correo:Puerto"] = "25251", ["Correo:Ssl"] = "false" }));
         }
 
         //Cliente con cookies que entra por /Login/Access con la contraseña cifrada como la pagina
@@ -122,6 +137,23 @@ namespace PELVANO.Tests
                 imagen.UnlockBits(bits);
                 return new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(pixeles, imagen.Width, imagen.Height, RGBLuminanceSource.BitmapFormat.BGRA32))?.Text;
             }
+        }
+
+        //Texto del correo recibido con ese asunto, esperando unos segundos; null si no llega
+        public static async Task<string> Correo(string asunto)
+        {
+            for (int i = 0; i < 50; i++, await Task.Delay(100))
+            {
+                foreach (string archivo in Directory.GetFiles(Path.Combine(Correos, "new")))
+                {
+                    string texto = File.ReadAllText(archivo);
+                    if (texto.Contains("Subject: " + asunto + "\n"))
+                    {
+                        return texto;
+                    }
+                }
+            }
+            return null;
         }
 
         public static object Valor(string sql, params object[] valores)

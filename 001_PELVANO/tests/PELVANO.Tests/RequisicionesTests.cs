@@ -68,6 +68,7 @@ namespace PELVANO.Tests
             Assert.Equal(1, (int)otro["status"]);
             Assert.Equal(1, (int)propio["status"]);
             Assert.Equal(new object[] { 1, DBNull.Value, "1" }, Fabrica.Sql("SELECT status,AdDiv,(SELECT GROUP_CONCAT(H.status) FROM hitorial_activos_status_emp H WHERE H.id_activo=A.id) FROM activos_base A WHERE activo='ACT-5001'").Rows[0].ItemArray.Select(v => v is sbyte || v is int ? Convert.ToInt32(v) : v));
+            Assert.Contains("\nTo: colaborador@empresa.example", await Fabrica.Correo("Activos: Nuevo Activo"));
             Assert.Equal(new object[] { 2, "UB-5", "1,2" }, Fabrica.Sql("SELECT status,AdDiv,(SELECT GROUP_CONCAT(H.status ORDER BY H.id) FROM hitorial_activos_status_emp H WHERE H.id_activo=A.id) FROM activos_base A WHERE activo='ACT-5002'").Rows[0].ItemArray.Select(v => v is sbyte || v is int ? Convert.ToInt32(v) : v));
         }
 
