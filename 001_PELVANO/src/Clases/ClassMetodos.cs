@@ -376,7 +376,7 @@ namespace PELVANO.Clases
             // Pattern: 3 or 4 letters (Ñ and & allowed), a YYMMDD date checked only digit by
             // digit, then a three-character homoclave ending in a digit or A. "ABCD800101XY9"
             // matches. Only uppercase matches, and nothing is trimmed first.
-            string ExpRegRFC = "^[A-ZÑ&]{3,4}[0-9]{2}[0-1][0-9][0-3][0-9][A-Z,0-9][A-Z,0-9][0-9A]$";
+            string ExpRegRFC = "^[A-ZÑ&]{3,4}[0-9]{2}[0-1][0-9][0-3][0-9][A-Z0-9][A-Z0-9][0-9A]$";
             Regex Reg = new Regex(ExpRegRFC);
             if (Reg.IsMatch(tsInputRFC))
             {
@@ -458,7 +458,7 @@ namespace PELVANO.Clases
 
         public string Enviacorreos(string mailcolaborador, string mensajebody, string tituloSubject, JArray copiacorreo)
         {
-            SmtpClient client = new SmtpClient(ServidorCorreo);
+            using SmtpClient client = new SmtpClient(ServidorCorreo);
 
             client.UseDefaultCredentials = false;
             client.EnableSsl = SslCorreo;
@@ -466,7 +466,7 @@ namespace PELVANO.Clases
 
             client.Credentials = new NetworkCredential("sistemas@empresa.example", "<SMTP_PASSWORD>");
 
-            MailMessage mail = new MailMessage();
+            using MailMessage mail = new MailMessage();
             mail.From = new MailAddress("sistemas@empresa.example");
 
             // A malformed address throws here, before the try, so it reaches the caller instead of

@@ -38,7 +38,7 @@ namespace PELVANO.Controllers
                 {
                     JArray Datos = JArray.FromObject(results["info"]);
                     var editar = int.Parse(Datos[0]["editar"].ToString());
-                    if (editar == 1)
+                    if (editar == 1 && EsRecursoDelCatalogo(catalogo, recurso))
                     {
                         datos.Remove("catalogo");
                         datos.Remove("recurso");
@@ -111,7 +111,10 @@ namespace PELVANO.Controllers
                         }
                             
                        
-                        dato["msg"] = "Se Actualizo Correctamente";
+                        if (dato["status"].ToString() == "1")
+                        {
+                            dato["msg"] = "Se Actualizo Correctamente";
+                        }
                         
                     }
 

@@ -100,10 +100,13 @@ namespace PELVANO.Controllers
 
                 }
                 
-                string squery = "DELETE FROM perfilesrecursos WHERE id_referencia=@referencia and tipo_asignacion=@tipo and idperfilesRecursos NOT IN(" + id + ")";
+                // With no rows left, every right of the profile or user goes, and its tipo and
+                // referencia come from the request's own fields, which the view also sends.
+                string squery = "DELETE FROM perfilesrecursos WHERE id_referencia=@referencia and tipo_asignacion=@tipo" + (x > 0 ? " and idperfilesRecursos NOT IN(" + id + ")" : "");
+                JToken asignacion = x > 0 ? res[0] : (JObject)data;
                 cmd = new MySqlCommand(squery);
-                cmd.Parameters.AddWithValue("@referencia", res[0]["referencia"].ToString());
-                cmd.Parameters.AddWithValue("@tipo", res[0]["tipo"].ToString());
+                cmd.Parameters.AddWithValue("@referencia", asignacion["referencia"].ToString());
+                cmd.Parameters.AddWithValue("@tipo", asignacion["tipo"].ToString());
                 for (int i = 0; i < x; i++)
                 {
                     cmd.Parameters.AddWithValue("@idn" + i, res[i]["id"].ToString());

@@ -37,7 +37,7 @@ namespace PELVANO.Controllers
             {
                 JArray info = JArray.FromObject(resultado["info"]);
                 int perm = int.Parse((info[0]["agregar"]).ToString());
-                if (perm == 1)
+                if (perm == 1 && EsRecursoDelCatalogo(catalogo, recurso))
                 {
                     datos.Remove("catalogo");
                     datos.Remove("recurso");
@@ -46,7 +46,10 @@ namespace PELVANO.Controllers
                     JObject campos = datos;
                     string insertSQl = llenarDatos.Insert(catalogo);
                     resultado = conexion.Consultatablas(insertSQl, campos);
-                    resultado["msg"] = "Se Inserto Correctamente";
+                    if (resultado["status"].ToString() == "1")
+                    {
+                        resultado["msg"] = "Se Inserto Correctamente";
+                    }
                 }
             }            
             return new JsonResult(resultado);

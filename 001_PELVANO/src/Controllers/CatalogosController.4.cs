@@ -17,7 +17,7 @@ namespace PELVANO.Controllers
 
         /// <summary>
         /// Registers an asset when the session profile has the "agregar" permission on the given
-        /// resource. The returned JSON is the permission result unless an insert ran, in which case
+        /// resource and that resource covers the catalog. The returned JSON is the permission result unless an insert ran, in which case
         /// it is the insert result.
         /// </summary>
         public IActionResult Insert_activo([FromBody] dynamic datos)
@@ -51,7 +51,7 @@ namespace PELVANO.Controllers
                         int agregar = int.Parse(permisos[0]["agregar"].ToString());
 
 
-                        if (agregar == 1)
+                        if (agregar == 1 && EsRecursoDelCatalogo(catalogo, recurso))
 
                         {
                             // catalogo and recurso are removed so they are not sent as insert

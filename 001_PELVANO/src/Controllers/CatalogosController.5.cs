@@ -41,7 +41,7 @@ namespace PELVANO.Controllers
             int eliminar = int.Parse(Editar[0]["editar"].ToString());
 
 
-                if(eliminar == 1){
+                if(eliminar == 1 && EsRecursoDelCatalogo(catalogo, recurso_id)){
                   datos.Remove("catalogo");
                   datos.Remove("recurso");
                   datos["user"] = userid;
@@ -354,7 +354,9 @@ namespace PELVANO.Controllers
                   }
                   
                   ret = CMT.Consultatablas(responce,listotransferencia);
-                  ret["msg"]= "Se Actualizo Correctamente";
+                  if(ret["status"].ToString() == "1"){
+                      ret["msg"]= "Se Actualizo Correctamente";
+                  }
                   
                 }
             }

@@ -48,7 +48,7 @@ namespace PELVANO.Controllers
             {
                 JArray nf = JArray.FromObject(datosw["info"]);
                 int resultado = int.Parse(nf[0]["editar"].ToString());
-                if (resultado == 1){
+                if (resultado == 1 && EsRecursoDelCatalogo(catalogo, recurso)){
                
                     datos.Remove("catalogo");
                     datos.Remove("recurso");
@@ -120,7 +120,10 @@ namespace PELVANO.Controllers
                     copymails = new JArray("copias@empresa.example");
                     Task.Run(() => CMT.Enviacorreos(mailcolaborador, mensajebody, tituloSubject, copymails));
 
-                    dt["msg"] = "Se Actualizo Correctamente";
+                    if (dt["status"].ToString() == "1")
+                    {
+                        dt["msg"] = "Se Actualizo Correctamente";
+                    }
                 }
                 
             };

@@ -37,7 +37,7 @@ namespace PELVANO.Controllers
                
                    
                     var eliminar = int.Parse(info[0]["eliminar"].ToString());
-                    if (eliminar == 1)
+                    if (eliminar == 1 && EsRecursoDelCatalogo(tabla, recurso))
                     {
                         datos.Remove("catalogo");
                         datos.Remove("recurso");
@@ -49,7 +49,10 @@ namespace PELVANO.Controllers
                        
                         RespPermisos = c.Consultatablas(resp1, dato);
 
-                        RespPermisos["msg"] = "Se Elimino Correctamente";
+                        if (RespPermisos["status"].ToString() == "1")
+                        {
+                            RespPermisos["msg"] = "Se Elimino Correctamente";
+                        }
                     }
              }
                 return (new JsonResult(RespPermisos));

@@ -35,7 +35,7 @@ namespace PELVANO.Controllers
                JArray infopermisos =  JArray.FromObject(permiso["info"]);
                int agregarpermiso = int.Parse(infopermisos[0]["agregar"].ToString());
 
-                if(agregarpermiso == 1)
+                if(agregarpermiso == 1 && EsRecursoDelCatalogo(catalogo, recursoid))
                 {
                     datos.Remove("catalogo");
                     datos.Remove("recurso");
@@ -97,7 +97,10 @@ namespace PELVANO.Controllers
                         
                     }
 
-                    result["msg"] = "Se Inserto Correctamente";
+                    if (result["status"].ToString() == "1")
+                    {
+                        result["msg"] = "Se Inserto Correctamente";
+                    }
                 }
             }
 

@@ -17,8 +17,9 @@ namespace PELVANO.Controllers
     public partial class CatalogosController : Controller
     {
         /// <summary>
-        /// Adds a visit only when the profile's permissions for the given resource report status
-        /// "1" and "agregar" is 1; otherwise the permission lookup result is returned as is.
+        /// Adds a visit only when the given resource is the visits' one and the profile's
+        /// permissions for it report status "1" and "agregar" is 1; otherwise the permission
+        /// lookup result is returned as is.
         /// </summary>
         public IActionResult Insertvisita([FromBody]dynamic datos)
         {
@@ -41,7 +42,7 @@ namespace PELVANO.Controllers
             {
                 JArray permisos = JArray.FromObject(result["info"]);
                 int aceptado = int.Parse(permisos[0]["agregar"].ToString()); 
-                if(aceptado == 1){
+                if(aceptado == 1 && EsRecursoDelCatalogo("visitas", recurso)){
                     // The image name hashes the code and appends another generated id, so the file
                     // name does not show the code itself.
                     imagenqr =  ClassCodigoQR.SHA1HashStringForUTF8String(id) + GenerateId().ToString() + ".png";
@@ -57,7 +58,10 @@ namespace PELVANO.Controllers
                     // leave an image file behind.
                     ClassCodigoQR.GenerarCodigoQRlogo(id,path);
                     result = metodos.Consultatablas(result2,datos);
-                    result["msg"] = "Se Inserto Correctamente";
+                    if (result["status"].ToString() == "1")
+                    {
+                        result["msg"] = "Se Inserto Correctamente";
+                    }
                     result["imagenqr"] = imagenqr; 
                 }
             }

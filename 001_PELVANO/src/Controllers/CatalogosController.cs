@@ -17,6 +17,33 @@ namespace PELVANO.Controllers
     public partial class CatalogosController : Controller
     {
         private readonly IHostingEnvironment _environment;
+
+        /// <summary>
+        /// The resources whose rights cover each catalog: the menu pages that list it and the
+        /// pages whose forms and grid links post it. A request's recurso counts only for these.
+        /// </summary>
+        private static readonly Dictionary<string, int[]> RecursosDelCatalogo = new Dictionary<string, int[]>
+        {
+            ["permisos"] = new[] { 4, 8, 20 }, ["area"] = new[] { 6 }, ["departamento"] = new[] { 7 },
+            ["perfiles"] = new[] { 8 }, ["puestos"] = new[] { 8 }, ["usuarios"] = new[] { 9 },
+            ["editusuarios"] = new[] { 9 }, ["editusuariospas"] = new[] { 9 }, ["editusuariosimg"] = new[] { 9 },
+            ["editusuariospaimg"] = new[] { 9 }, ["sucursales"] = new[] { 9 }, ["ubicacion_activos"] = new[] { 10 },
+            ["categorias"] = new[] { 11 }, ["motivos"] = new[] { 12 }, ["notificaciones"] = new[] { 13 },
+            ["autorizadores"] = new[] { 14 }, ["dictaminadores"] = new[] { 15 }, ["auditoria_activos"] = new[] { 18 },
+            ["activos"] = new[] { 19 }, ["misactivos"] = new[] { 21 }, ["activotransferencia"] = new[] { 21, 24 },
+            ["activobaja"] = new[] { 21 }, ["activosasignados"] = new[] { 22, 23 }, ["actasignadorechazo"] = new[] { 22, 23 },
+            ["transferencias_entrada"] = new[] { 23 }, ["tranasferencia_rechazada"] = new[] { 24 },
+            ["cancelartransferencia"] = new[] { 24 }, ["transferencia_salida"] = new[] { 25 }, ["rechazados"] = new[] { 26 },
+            ["autorizar"] = new[] { 27 }, ["bajas_transito"] = new[] { 28 }, ["bajas_rechazadas"] = new[] { 29 },
+            ["cancelarbaja"] = new[] { 29 }, ["alta_transito"] = new[] { 30 }, ["misactivos_colaborador"] = new[] { 31 },
+            ["misbajas"] = new[] { 32 }, ["departamentosxlocacion"] = new[] { 36 }, ["visitas"] = new[] { 38 }
+        };
+
+        private static bool EsRecursoDelCatalogo(string catalogo, int recurso)
+        {
+            return RecursosDelCatalogo.TryGetValue(catalogo, out int[] recursos) && Array.IndexOf(recursos, recurso) >= 0;
+        }
+
         public ActionResult Index()
         {
             return View();
@@ -57,7 +84,7 @@ namespace PELVANO.Controllers
             {
                 JArray info = JArray.FromObject(datosper["info"]);
                 int ver = int.Parse(info[0]["ver"].ToString());
-                if (ver == 1) {
+                if (ver == 1 && EsRecursoDelCatalogo(recurso, id)) {
 
                     datos["iduser"] = iduser;
                     datos["clave_interna"] = clave_interna;
@@ -95,7 +122,7 @@ namespace PELVANO.Controllers
             {
                 JArray info = JArray.FromObject(datosper["info"]);
                 int ver = int.Parse(info[0]["ver"].ToString());
-                if (ver == 1)
+                if (ver == 1 && EsRecursoDelCatalogo("auditoria_activos", id))
                 {
 
                     datos["iduser"] = iduser;

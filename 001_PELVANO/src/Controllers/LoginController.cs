@@ -79,17 +79,17 @@ namespace PELVANO.Controllers
                         idPerfil = Convert.ToInt32(datosCuenta[j]["idPerfiles"]);
                         nombreUsuario = datosCuenta[j]["nombre"].ToString();
                         perfil = datosCuenta[j]["nom_perfil"].ToString();
-                        imagen  = datosCuenta[j]["nom_perfil"].ToString();
+                        imagen  = datosCuenta[j]["imagen"].ToString();
 
-                        HttpContext.Session.SetString("USERID", idU.ToString());//id del usuario
-                        HttpContext.Session.SetString("PERFILID", idPerfil.ToString());//id del perfil
-                        HttpContext.Session.SetString("clave_interna",usuarioo);//Nombre con el que lo dieron de alta en el catalogo de usuarios
                         claveDecript = BCrypt.Net.BCrypt.Verify(clave_encrip2, datosCuenta[j]["password"].ToString());
 
                     }
 
                     if (claveDecript)
                     {
+                        HttpContext.Session.SetString("USERID", idU.ToString());//id del usuario
+                        HttpContext.Session.SetString("PERFILID", idPerfil.ToString());//id del perfil
+                        HttpContext.Session.SetString("clave_interna",usuarioo);//Nombre con el que lo dieron de alta en el catalogo de usuarios
                         var salida = classMenu.MenuHTML(idPerfil,1);
                         salida.Add("usuario", usuario);
                         salida.Add("id_usuario", idU);

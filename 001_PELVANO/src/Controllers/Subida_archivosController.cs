@@ -20,6 +20,7 @@ namespace PELVANO.Controllers
     public class Subida_archivosController : Controller {
 
         private readonly IHostingEnvironment _environment;
+        private static readonly string[] ExtensionesPermitidas = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp", ".pdf" };
         public Subida_archivosController(IHostingEnvironment IHostingEnvironment){
             _environment = IHostingEnvironment;
         }
@@ -29,7 +30,7 @@ namespace PELVANO.Controllers
             var request = Request.HttpContext;
 
             
-            string path = System.IO.Path.GetTempFileName();
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
 
             string fileName = string.Empty;
             string v_targetPath ;
@@ -67,6 +68,12 @@ namespace PELVANO.Controllers
                         uploadedFile = ContentDispositionHeaderValue.Parse(item.ContentDisposition).FileName.Trim('"');
                         nameFile = Convert.ToString( Guid.NewGuid());
                         string v_extensionfile = System.IO.Path.GetExtension(uploadedFile);
+                        // Only the photos' and documents' types are kept under the web root, which
+                        // serves them to every user.
+                        if (!ExtensionesPermitidas.Contains(v_extensionfile.ToLowerInvariant()))
+                        {
+                            return new JsonResult(new JObject { ["status"] = 0, ["info"] = "Tipo de archivo no permitido: " + v_extensionfile });
+                        }
                         string v_urlArchivo = System.IO.Path.GetDirectoryName(item.FileName);
 
 

@@ -100,5 +100,45 @@ namespace PELVANO.Tests
             Assert.Equal(0L, Fabrica.Valor("SELECT COUNT(*) FROM motivos WHERE nombre=@p0", "Negado " + clave));
             Assert.Equal("Motivo " + clave, Fabrica.Valor("SELECT nombre FROM motivos WHERE id=@p0", id));
         }
+
+        [Theory]
+        [InlineData("/catalogos/Catalogs", "{recurso:'area',id:12}")]
+        [InlineData("/catalogos/Insert", "{catalogo:'area',recurso:'12',nombre:'Area ajena',codigo:'AJ',director:'1000'}")]
+        [InlineData("/catalogos/Edit", "{catalogo:'area',recurso:'12',nombre:'Area ajena',codigo:'AJ',director:'1000'}")]
+        [InlineData("/catalogos/Editbajas", "{catalogo:'area',recurso:'12',nombre:'Area ajena',codigo:'AJ',director:'1000',comentario:'',documento:'[]'}")]
+        [InlineData("/catalogos/Delete", "{catalogo:'area',recurso:'12'}")]
+        [InlineData("/catalogos/Insertvisita", "{catalogo:'visitas',recurso:'12',nombre:'Area ajena',comentario:'',fecha:'20300120',hora:'09:15',cantidad:'1',anfitrion:'Admin'}")]
+        public async Task Los_derechos_de_un_recurso_no_alcanzan_a_otro_catalogo(string url, string cuerpo)
+        {
+            int perfil = Convert.ToInt32(Fabrica.Valor("INSERT INTO perfiles (nombre,descripcion,status) VALUES ('Solo motivos','',1); SELECT LAST_INSERT_ID()"));
+            Fabrica.Sql("INSERT INTO perfilesrecursos (tipo_asignacion,id_referencia,idRecursos,consultar,agregar,editar,eliminar,denegar,status) VALUES (2,@p0,12,1,1,1,1,0,1)", perfil);
+            int clave = 3100 + perfil;
+            Fabrica.Colaborador(clave, "clave" + clave, perfil);
+            object area = Fabrica.Valor("INSERT INTO area (nombre,cod_dynamics,id_director) VALUES ('Area propia','AP',1000); SELECT LAST_INSERT_ID()");
+            JObject datos = JObject.Parse(cuerpo);
+            datos["id"] = datos["id"] ?? area.ToString();
+            datos["ident"] = area.ToString();
+
+            JToken respuesta = await Fabrica.Post(await fabrica.Entrar(clave.ToString(), "clave" + clave), url, datos);
+
+            Assert.Null(respuesta["msg"]);
+            Assert.Null(respuesta["permisos"]);
+            Assert.Equal("Area propia", Fabrica.Valor("SELECT nombre FROM area WHERE area_id=@p0", area));
+            Assert.Equal(0L, Fabrica.Valor("SELECT (SELECT COUNT(*) FROM area WHERE nombre='Area ajena') + (SELECT COUNT(*) FROM visitas WHERE nombre='Area ajena')"));
+        }
+
+        [Theory]
+        [InlineData("/catalogos/Insert")]
+        [InlineData("/catalogos/Edit")]
+        public async Task Una_sentencia_que_falla_no_responde_el_mensaje_de_exito(string url)
+        {
+            object id = Fabrica.Valor("INSERT INTO motivos (nombre,descripcion,status) VALUES ('Motivo largo','',1); SELECT LAST_INSERT_ID()");
+
+            JToken respuesta = await Fabrica.Post(await fabrica.Entrar(), url, new { catalogo = "motivos", recurso = "12", id = id.ToString(), nombre = new string('M', 151), descripcion = "", status = "1" });
+
+            Assert.Equal(0, (int)respuesta["status"]);
+            Assert.Null(respuesta["msg"]);
+            Assert.Equal("Motivo largo", Fabrica.Valor("SELECT nombre FROM motivos WHERE id=@p0", id));
+        }
     }
 }

@@ -6,8 +6,10 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PELVANO.Clases;
 using Xunit;
 
 namespace PELVANO.Tests
@@ -163,6 +165,12 @@ namespace PELVANO.Tests
             DataTable documentos = Fabrica.Sql("SELECT name,status_inv,extension FROM detalle_ducumentos WHERE id_asing=@p0", activo);
             Assert.Equal(1, documentos.Rows.Count);
             Assert.Equal(new object[] { (string)subido["unqid"], 9, ".pdf" }, documentos.Rows[0].ItemArray);
+            //La lista de bajas por autorizar del director corre tambien con el agrupado estricto de MySQL
+            MySqlCommand porAutorizar = new MySqlCommand("SET SESSION sql_mode='ONLY_FULL_GROUP_BY'; " + new ClassGetCatalogos().Catalogos("autorizar"));
+            porAutorizar.Parameters.AddWithValue("@clave_interna", 1000);
+            ClassConnexionMySQL estricta = new ClassConnexionMySQL(Fabrica.Cadena + ";Pooling=false");
+            Assert.True(estricta.CargaTabla(porAutorizar, out DataTable lista) == 1, estricta.MensajeError);
+            Assert.Single(lista.Select("Activo='AF6005-2'"));
 
             await Editar(admin, new { catalogo = "autorizar", recurso = "27", id = activo, status = "8", comentario = "Falta el dictamen" });
             Assert.Equal(8, Estado(activo)["status"]);

@@ -59,5 +59,17 @@ namespace PELVANO.Tests
             Assert.Equal(new[] { 6, 7 }, new[] { Convert.ToInt32(Fabrica.Valor("SELECT MIN(idRecursos) FROM perfilesrecursos WHERE id_referencia=51")), Convert.ToInt32(Fabrica.Valor("SELECT MAX(idRecursos) FROM perfilesrecursos WHERE id_referencia=51")) });
             Assert.Equal(2L, Fabrica.Valor("SELECT COUNT(*) FROM perfilesrecursos WHERE id_referencia=51"));
         }
+
+        [Fact]
+        public async Task UpdateDatosPermisos_sin_renglones_quita_todos_los_derechos_del_perfil()
+        {
+            Fabrica.Sql("INSERT INTO perfilesrecursos (tipo_asignacion,id_referencia,idRecursos,consultar,agregar,editar,eliminar,denegar,status) VALUES (2,52,6,1,1,1,1,0,1),(2,52,7,1,1,1,1,0,1),(2,53,6,1,1,1,1,0,1)");
+
+            JToken respuesta = await Fabrica.Post(await fabrica.Entrar(), "/catalogos/UpdateDatosPermisos/4", new { datos = new object[0], tipo = 2, referencia = "52" });
+
+            Assert.Equal("1", (string)respuesta["status"]);
+            Assert.Equal(0L, Fabrica.Valor("SELECT COUNT(*) FROM perfilesrecursos WHERE id_referencia=52"));
+            Assert.Equal(1L, Fabrica.Valor("SELECT COUNT(*) FROM perfilesrecursos WHERE id_referencia=53"));
+        }
     }
 }

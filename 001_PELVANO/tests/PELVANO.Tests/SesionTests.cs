@@ -1,4 +1,5 @@
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using PELVANO.Clases;
@@ -35,10 +36,14 @@ namespace PELVANO.Tests
         [InlineData("9999", "admin123", "No se encuntra el usuario")]
         public async Task Access_rechaza_contraseña_y_usuario_equivocados(string usuario, string password, string mensaje)
         {
-            JToken respuesta = await Fabrica.Post(fabrica.CreateClient(), "/Login/Access", new { usuario, password = Encrypt.EncryptString(password, Encrypt.Token()) });
+            HttpClient cliente = fabrica.CreateClient();
+            JToken respuesta = await Fabrica.Post(cliente, "/Login/Access", new { usuario, password = Encrypt.EncryptString(password, Encrypt.Token()) });
+            //Sin entrar no queda sesion, asi que Catalogs no responde
+            HttpResponseMessage catalogo = await cliente.PostAsync("/catalogos/Catalogs", new StringContent("{\"recurso\":\"perfiles\",\"id\":8}", Encoding.UTF8, "application/json"));
 
             Assert.Equal(0, (int)respuesta[0]["status"]);
             Assert.Equal(mensaje, (string)respuesta[0]["msg"]);
+            Assert.False(catalogo.IsSuccessStatusCode);
         }
     }
 }

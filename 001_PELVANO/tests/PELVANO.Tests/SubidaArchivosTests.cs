@@ -35,5 +35,19 @@ namespace PELVANO.Tests
             Assert.Equal(new byte[] { 37, 80, 68, 70, 45 }, File.ReadAllBytes(ruta));
             File.Delete(ruta);
         }
+
+        [Fact]
+        public async Task Uploadfile_no_guarda_un_archivo_que_no_es_foto_ni_documento()
+        {
+            string temp = Path.Combine(fabrica.Services.GetRequiredService<IWebHostEnvironment>().WebRootPath, "uploads", "temp");
+            int archivos = Directory.GetFiles(temp).Length;
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            form.Add(new ByteArrayContent(new byte[] { 60, 98, 62 }), "file", "nota.html");
+
+            JObject json = JObject.Parse(await (await fabrica.CreateClient().PostAsync("/Subida_archivos/Uploadfile", form)).Content.ReadAsStringAsync());
+
+            Assert.Equal(0, (int)json["status"]);
+            Assert.Equal(archivos, Directory.GetFiles(temp).Length);
+        }
     }
 }

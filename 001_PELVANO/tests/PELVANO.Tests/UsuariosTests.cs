@@ -107,6 +107,24 @@ namespace PELVANO.Tests
         }
 
         [Fact]
+        public async Task Insertuser_que_no_se_guarda_no_responde_el_mensaje_de_exito()
+        {
+            Dictionary<string, object> forma = Forma("usuarios", Departamento(), "nueva4005");
+            forma["usuario"] = "4005";
+            forma["curp"] = "CURP12345678901234567";
+            foreach (string campo in new[] { "maximo_dias_consecutivos", "dias_base", "incremento_anual", "saldo_inicial" })
+            {
+                forma[campo] = "5";
+            }
+
+            JToken respuesta = await Fabrica.Post(await fabrica.Entrar(), "/catalogos/Insertuser", forma);
+
+            Assert.Equal(0, (int)respuesta["status"]);
+            Assert.Null(respuesta["msg"]);
+            Assert.Equal(0L, Fabrica.Valor("SELECT COUNT(*) FROM persona WHERE clave_interna=4005"));
+        }
+
+        [Fact]
         public async Task Edituser_con_password_nuevo_cambia_la_entrada_y_hace_el_QR_que_faltaba()
         {
             HttpClient admin = await fabrica.Entrar();
