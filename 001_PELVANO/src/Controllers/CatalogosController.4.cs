@@ -17,8 +17,8 @@ namespace PELVANO.Controllers
 
         /// <summary>
         /// Registers an asset when the session profile has the "agregar" permission on the given
-        /// resource and that resource covers the catalog. The returned JSON is the permission result unless an insert ran, in which case
-        /// it is the insert result.
+        /// resource and that resource covers the catalog. The returned JSON is the permission result
+        /// unless an insert ran, in which case it is the insert result.
         /// </summary>
         public IActionResult Insert_activo([FromBody] dynamic datos)
         {

@@ -51,6 +51,7 @@ namespace PELVANO.Tests
                 ["fecha_nacimiento"] = "1990-05-01", ["curp"] = "", ["nss"] = "", ["correo"] = "nuevo@empresa.example", ["fecha_ingreso"] = "2024-01-15", ["status"] = "1",
                 ["departamentos"] = departamento.ToString(), ["puestos"] = "1", ["jefedir"] = "1", ["tipocol"] = "1", ["festivos"] = "1", ["descansos"] = "0",
                 ["sueldodia"] = "300", ["sueldomes"] = "9000", ["nameimg"] = "", ["tipoimg"] = "", ["imagen"] = "[]",
+                ["maximo_dias_consecutivos"] = "5", ["dias_base"] = "5", ["incremento_anual"] = "5", ["saldo_inicial"] = "5",
                 ["passworud"] = password == "" ? "" : Encrypt.EncryptString(password, Encrypt.Token()) };
         }
 
@@ -84,10 +85,6 @@ namespace PELVANO.Tests
             forma["nameimg"] = (string)foto["filename"];
             forma["tipoimg"] = (string)foto["ContentType"];
             forma["imagen"] = JsonConvert.SerializeObject(new[] { foto });
-            foreach (string campo in new[] { "maximo_dias_consecutivos", "dias_base", "incremento_anual", "saldo_inicial" })
-            {
-                forma[campo] = "5";
-            }
 
             JToken respuesta = await Fabrica.Post(admin, "/catalogos/Insertuser", forma);
             int id = Convert.ToInt32(Fabrica.Valor("SELECT persona_id FROM persona WHERE clave_interna=4001"));
@@ -112,10 +109,6 @@ namespace PELVANO.Tests
             Dictionary<string, object> forma = Forma("usuarios", Departamento(), "nueva4005");
             forma["usuario"] = "4005";
             forma["curp"] = "CURP12345678901234567";
-            foreach (string campo in new[] { "maximo_dias_consecutivos", "dias_base", "incremento_anual", "saldo_inicial" })
-            {
-                forma[campo] = "5";
-            }
 
             JToken respuesta = await Fabrica.Post(await fabrica.Entrar(), "/catalogos/Insertuser", forma);
 
