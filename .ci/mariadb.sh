@@ -3,7 +3,7 @@
 # user `pelvano` (password pelvano) when missing, and loads the schema and seed into `pelvano`
 # when its tables are missing. Run as root; safe to run again.
 set -e
-BASEDATOS="$(cd "$(dirname "$0")/.." && pwd)/001_PELVANO/src/BaseDatos"
+BASEDATOS="$(cd "$(dirname "$0")/.." && pwd)/PELVANO/BaseDatos"
 
 if ! mysqladmin ping --silent >/dev/null 2>&1; then
     mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld

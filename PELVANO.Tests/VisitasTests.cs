@@ -40,7 +40,7 @@ namespace PELVANO.Tests
             JToken respuesta = await Fabrica.Post(cliente, "/catalogos/Insertvisita", Alta("Visita alta"));
 
             string imagenqr = (string)respuesta["imagenqr"];
-            string ruta = Path.Combine(Fabrica.Raiz(), "001_PELVANO", "src", "wwwroot", "img", "visitasqr", imagenqr);
+            string ruta = Path.Combine(Fabrica.Raiz(), "PELVANO", "wwwroot", "img", "visitasqr", imagenqr);
             DataTable fila = Fabrica.Sql("SELECT qr_code,access,id_user,date_format(datestart,'%Y%m%d') AS fecha FROM visitas WHERE nombre='Visita alta' AND urlimage=@p0", imagenqr);
             string leido = Fabrica.LeerQR(ruta);
             File.Delete(ruta);
@@ -59,7 +59,7 @@ namespace PELVANO.Tests
             Fabrica.Sql("INSERT INTO perfilesrecursos (tipo_asignacion,id_referencia,idRecursos,consultar,agregar,editar,eliminar,denegar,status) VALUES (2,@p0,38,1,0,1,1,0,1)", perfil);
             Fabrica.Colaborador(7001, "clave7001", perfil);
             HttpClient cliente = await fabrica.Entrar("7001", "clave7001");
-            string carpeta = Path.Combine(Fabrica.Raiz(), "001_PELVANO", "src", "wwwroot", "img", "visitasqr");
+            string carpeta = Path.Combine(Fabrica.Raiz(), "PELVANO", "wwwroot", "img", "visitasqr");
             int imagenes = Directory.GetFiles(carpeta).Length;
 
             JToken respuesta = await Fabrica.Post(cliente, "/catalogos/Insertvisita", Alta("Visita sin derecho"));

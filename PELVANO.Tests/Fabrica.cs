@@ -38,7 +38,7 @@ namespace PELVANO.Tests
 
         public Fabrica()
         {
-            string baseDatos = Path.Combine(Raiz(), "001_PELVANO", "src", "BaseDatos");
+            string baseDatos = Path.Combine(Raiz(), "PELVANO", "BaseDatos");
             using (MySqlConnection con = new MySqlConnection(Cadena.Replace("database=pelvano_pruebas;", "")))
             {
                 con.Open();
