@@ -99,7 +99,7 @@ namespace PELVANO.Tests
             Assert.Equal((string)foto["filename"], Fabrica.Valor("SELECT img FROM persona WHERE persona_id=@p0", id));
             Assert.Equal(1, await Entra("4001", "nueva4001"));
             Assert.Equal(qr[1], qr[0]);
-            Assert.EndsWith("/" + WebUtility.UrlEncode(Encriptbase36.EncodeAsBase32String(id.ToString(), true)), qr[0]);
+            Assert.EndsWith("/" + WebUtility.UrlEncode(Encriptbase32.EncodeAsBase32String(id.ToString(), true)), qr[0]);
             Assert.Contains(grid["info"]["contenido"], fila => (string)fila["Nombre Completo"] == "Paterno Materno Nuevo" && (string)fila["Jefe Directo"] == "Administrador  Sistema");
         }
 

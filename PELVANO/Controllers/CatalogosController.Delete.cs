@@ -45,9 +45,9 @@ namespace PELVANO.Controllers
                         datos["clave_interna"] = clave_interna;
                         JObject dato = datos;
 
-                        var resp1 = des.Delete(tabla);
+                        var sDelete = des.Delete(tabla);
                        
-                        RespPermisos = c.Consultatablas(resp1, dato);
+                        RespPermisos = c.Consultatablas(sDelete, dato);
 
                         if (RespPermisos["status"].ToString() == "1")
                         {

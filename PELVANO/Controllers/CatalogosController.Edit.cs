@@ -32,16 +32,16 @@ namespace PELVANO.Controllers
 
             Dictionary<string, Object> permisos = CMT.Permisos(perfilid,recurso_id);
             Dictionary<string, Object> ret = permisos;
-            JObject listotransferencia = datos;
+            JObject campos = datos;
 
-            string responce= CU.Update(catalogo);
+            string sUpdate= CU.Update(catalogo);
                         
             if(permisos["status"].ToString()== "1"  ){             
             JArray Editar = JArray.FromObject(ret["info"]);
-            int eliminar = int.Parse(Editar[0]["editar"].ToString());
+            int editar = int.Parse(Editar[0]["editar"].ToString());
 
 
-                if(eliminar == 1 && EsRecursoDelCatalogo(catalogo, recurso_id)){
+                if(editar == 1 && EsRecursoDelCatalogo(catalogo, recurso_id)){
                   datos.Remove("catalogo");
                   datos.Remove("recurso");
                   datos["user"] = userid;
@@ -230,7 +230,7 @@ namespace PELVANO.Controllers
 
                     if(persona_id.ToString() == persona_idbase ){ 
                       catalogo="autoactivo";
-                      responce = CU.Update(catalogo);
+                      sUpdate = CU.Update(catalogo);
 
                       string mensajebody2 = "A quien corresponda:<br/> El activo #"+activoactivo+" "+ descripcionactivo +", incluido en la recepción #"+numrecepcion+" fue asignado a número de "+ nomclaveactivo2 +" "+nomcolaboradorid+", favor de darlo de alta en el módulo de activo fijo de nuestro ERP. <br/>";
                       string tituloSubject2 = "Activos: Activo Asignado";
@@ -353,7 +353,7 @@ namespace PELVANO.Controllers
 
                   }
                   
-                  ret = CMT.Consultatablas(responce,listotransferencia);
+                  ret = CMT.Consultatablas(sUpdate,campos);
                   if(ret["status"].ToString() == "1"){
                       ret["msg"]= "Se Actualizo Correctamente";
                   }

@@ -106,9 +106,9 @@ namespace PELVANO.Controllers
                         TD[y]["status"] = c["status"];
                         TD[y]["user"] = user;
                         TD[y]["clave_interna"] = clave_interna;
-                        string ad = IT.Insert("insertdocument");
-                        JObject number = TD[y];
-                        dt = CMT.Consultatablas(ad, number);
+                        string sInsert = IT.Insert("insertdocument");
+                        JObject datosdocumento = TD[y];
+                        dt = CMT.Consultatablas(sInsert, datosdocumento);
                     }
 
                     mensajebody = "Estimado " + usuario_prod + " " + prod + 

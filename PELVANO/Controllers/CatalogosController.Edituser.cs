@@ -27,7 +27,7 @@ namespace PELVANO.Controllers
                 int perfilid = int.Parse(datos["perfil"].ToString());
                 int imagenqruser = int.Parse(datos["imagenqruser"].ToString());
                 int userid = int.Parse(datos["id"].ToString());
-                int use = int.Parse(HttpContext.Session.GetString("USERID"));
+                int usuarioid = int.Parse(HttpContext.Session.GetString("USERID"));
                 int idperfil = int.Parse(HttpContext.Session.GetString("PERFILID"));
                 //consultando permisos
                 var dato = metodos.Permisos(idperfil, recurso);
@@ -42,7 +42,7 @@ namespace PELVANO.Controllers
                     {
                         datos.Remove("catalogo");
                         datos.Remove("recurso");
-                        datos["user"] = use;
+                        datos["user"] = usuarioid;
                         datos["nameimgqr"] = newfilename;
                         string imagenbase64 = datos["imagen"].Value;
 
@@ -57,11 +57,11 @@ namespace PELVANO.Controllers
                         {
                            string tempdir = Path.Combine(_environment.WebRootPath, "uploads", "temp");
                            string userdir = Path.Combine(_environment.WebRootPath, "img", "usuarios");
-                           string tempiamge = Path.Combine(tempdir, datos["nameimg"].ToString());
-                          string nevimage= Path.Combine(userdir, datos["nameimg"].ToString());
-                            if (EstaDentroDeCarpeta(tempdir, tempiamge) && EstaDentroDeCarpeta(userdir, nevimage))
+                           string tempimage = Path.Combine(tempdir, datos["nameimg"].ToString());
+                          string newimage= Path.Combine(userdir, datos["nameimg"].ToString());
+                            if (EstaDentroDeCarpeta(tempdir, tempimage) && EstaDentroDeCarpeta(userdir, newimage))
                             {
-                                System.IO.File.Move(tempiamge, nevimage);
+                                System.IO.File.Move(tempimage, newimage);
                             }
                         }
 
@@ -72,8 +72,8 @@ namespace PELVANO.Controllers
                                var key = Encrypt.Token(); 
                                 if(Contrasena !=""){
                                     var decriptar = Encrypt.DecriptedAES(key, Contrasena);
-                                    var salt = BCrypt.Net.BCrypt.HashPassword(decriptar, SaltRevision.Revision2B);
-                                    datos["passworud"] = salt;
+                                    var hash = BCrypt.Net.BCrypt.HashPassword(decriptar, SaltRevision.Revision2B);
+                                    datos["passworud"] = hash;
                                 }
                       
                         dato = metodos.Consultatablas(sql,objetosql);
@@ -85,12 +85,12 @@ namespace PELVANO.Controllers
                             JObject datou = new JObject();
                             datou["idUsuarios"] = idusuario;
                             datou["idPerfiles"] = perfilid;
-                            datou["user"] = use;
+                            datou["user"] = usuarioid;
                             dato = metodos.Consultatablas(sql2, datou);
 
                             if(imagenqruser ==0){
                                  newfilename = ClassCodigoQR.SHA1HashStringForUTF8String(code) + GenerateId().ToString() + ".png";
-                                 var datosqr = Encriptbase36.EncodeAsBase32String(idusuario.ToString(), true);
+                                 var datosqr = Encriptbase32.EncodeAsBase32String(idusuario.ToString(), true);
                                 var url = "http://sic.example/buscar/usuario/" + WebUtility.UrlEncode(datosqr);
                                 var fileqr = Path.Combine(_environment.WebRootPath, "img", "usuariosqr", newfilename);
                                       

@@ -75,14 +75,14 @@ namespace PELVANO.Controllers
                             JArray colaborador = JArray.FromObject(Datacolaborador["info"]);
                             // Only the first row returned for persona_id is used; if no row
                             // matches, indexing throws.
-                            string nctrolaborador = colaborador[0]["Colaborador"].ToString();
+                            string nomcolaborador = colaborador[0]["Colaborador"].ToString();
                             mailcolaborador = colaborador[0]["email"].ToString();
                             string clavecolaborador = colaborador[0]["clave_interna"].ToString();
 
                             datos["user_dest"] = colaborador[0]["colaborador_id"].ToString();
                         
 
-                            string numrecpcion = datos["numrecepcion"];
+                            string numrecepcion = datos["numrecepcion"];
                             datos["comentario"] = datos["comentario"].ToString();
                             datos["status"] = "1";
 
@@ -95,7 +95,7 @@ namespace PELVANO.Controllers
                                 catalogo = "autoactivo";
                                 var Query1 = b.Insert(catalogo);
                                 data = CMT.Consultatablas(Query1, jsonDatoscolaboradores);
-                                string mensajebody2 = "A quien corresponda:<br/> El activo #" + WebUtility.HtmlEncode(activo) + " " + WebUtility.HtmlEncode(descripcion) + ", incluido en la recepción #" + WebUtility.HtmlEncode(numrecpcion) + " fue asignado a número de " + WebUtility.HtmlEncode(clavecolaborador) + " " + WebUtility.HtmlEncode(nctrolaborador) + ", favor de darlo de alta en el módulo de activo fijo de nuestro ERP. <br/>";
+                                string mensajebody2 = "A quien corresponda:<br/> El activo #" + WebUtility.HtmlEncode(activo) + " " + WebUtility.HtmlEncode(descripcion) + ", incluido en la recepción #" + WebUtility.HtmlEncode(numrecepcion) + " fue asignado a número de " + WebUtility.HtmlEncode(clavecolaborador) + " " + WebUtility.HtmlEncode(nomcolaborador) + ", favor de darlo de alta en el módulo de activo fijo de nuestro ERP. <br/>";
                                 string tituloSubject2 = "Activos: Activo Asignado";
                                 var copymails2 = new JArray { "copia.activos@empresa.example" };
                                 // The mail is sent without being awaited, so a failed send never
@@ -109,7 +109,7 @@ namespace PELVANO.Controllers
                                 data = CMT.Consultatablas(Query1, jsonDatoscolaboradores);
                                 // Only this branch adds a success message to the response.
                                 data["msg"] = "El activo se registro Correctamente";
-                                string mensajebody = "Estimado " + WebUtility.HtmlEncode(clavecolaborador) + " " + WebUtility.HtmlEncode(nctrolaborador) + ":<br/>El activo # " + WebUtility.HtmlEncode(activo) + " " + WebUtility.HtmlEncode(descripcion) + " fue dado de alta en el PELVANO y se ha asignado bajo tu resguardo. <br/> Para dar seguimiento a la asiganación por favor ingresa al PELVANO mediante el siguente link:<br/>http://pelvano.empresa.example/";
+                                string mensajebody = "Estimado " + WebUtility.HtmlEncode(clavecolaborador) + " " + WebUtility.HtmlEncode(nomcolaborador) + ":<br/>El activo # " + WebUtility.HtmlEncode(activo) + " " + WebUtility.HtmlEncode(descripcion) + " fue dado de alta en el PELVANO y se ha asignado bajo tu resguardo. <br/> Para dar seguimiento a la asiganación por favor ingresa al PELVANO mediante el siguente link:<br/>http://pelvano.empresa.example/";
                                 string tituloSubject = "Activos: Nuevo Activo";
                                 var copymails = new JArray { "copia.activos@empresa.example" };
                                 Task.Run(() => { return CMT.Enviacorreos(mailcolaborador, mensajebody, tituloSubject, copymails); });

@@ -60,8 +60,8 @@ namespace PELVANO.Controllers
                     string tokenpass = Encrypt.Token();
                     string passwordud = Encrypt.DecriptedAES(tokenpass, passworud); 
 
-                     string passworddecript = BCrypt.Net.BCrypt.HashPassword(passwordud, SaltRevision.Revision2B);
-                     datos["passworud"] = passworddecript;
+                     string passwordhash = BCrypt.Net.BCrypt.HashPassword(passwordud, SaltRevision.Revision2B);
+                     datos["passworud"] = passwordhash;
                     result = met.Consultatablas(query, jobject);
                     if(int.Parse(result["status"].ToString()) == 1){
                         dynamic info = result["info"];
@@ -79,7 +79,7 @@ namespace PELVANO.Controllers
 
                          id = ClassCodigoQR.SHA1HashStringForUTF8String(guid)
                         +GenerateId().ToString()+".png";
-                       string CodEncriptado = Encriptbase36.EncodeAsBase32String(idusuario.ToString(), true);
+                       string CodEncriptado = Encriptbase32.EncodeAsBase32String(idusuario.ToString(), true);
                        string URLQR = "http://qr.example/buscar/usuario/" + WebUtility.UrlEncode(CodEncriptado);
                        string Nombre_QR = Path.Combine(_environment.WebRootPath,"img","usuariosqr",id);
 

@@ -53,11 +53,11 @@ namespace PELVANO.Controllers
                     datos["user"] = userid;
                     datos["codeqr"] = id;
                     datos["imagenqr"] = imagenqr; 
-                    string result2 = classInsert.Insert("visitas");
+                    string sInsert = classInsert.Insert("visitas");
                     // The image is written before the visit row is saved, so a failed save can
                     // leave an image file behind.
                     ClassCodigoQR.GenerarCodigoQRlogo(id,path);
-                    result = metodos.Consultatablas(result2,datos);
+                    result = metodos.Consultatablas(sInsert,datos);
                     if (result["status"].ToString() == "1")
                     {
                         result["msg"] = "Se Inserto Correctamente";

@@ -180,9 +180,9 @@ namespace PELVANO.Controllers
         }
 
 
-        public CatalogosController(IHostingEnvironment IHostingEnvironment)
+        public CatalogosController(IHostingEnvironment environment)
         {
-            this._environment = IHostingEnvironment;
+            this._environment = environment;
         }
 
         private static long GenerateId()

@@ -26,8 +26,8 @@ namespace PELVANO.Controllers
 
             // Lookup lists are collected in a single dictionary wrapped in a one-element array;
             // each key may be added once, and adding a key twice throws.
-            Dictionary<string, object>[] lolo = new Dictionary<string, object>[1];
-            lolo[0] = new Dictionary<string, object>();
+            Dictionary<string, object>[] modelo = new Dictionary<string, object>[1];
+            modelo[0] = new Dictionary<string, object>();
 
             ClassMetodos crud = new ClassMetodos();
             
@@ -39,79 +39,79 @@ namespace PELVANO.Controllers
                 ViewBag.key = Clases.Encrypt.Token();
 
                 var Consulta1 = cgx.Select("perfilesall");
-                lolo[0].Add("perfiles", crud.Consultajs(Consulta1, Objeto));
+                modelo[0].Add("perfiles", crud.Consultajs(Consulta1, Objeto));
 
                 var Consulta2 = cgx.Select("allpuestos");
-                lolo[0].Add("puestos", crud.Consultajs(Consulta2, Objeto));
+                modelo[0].Add("puestos", crud.Consultajs(Consulta2, Objeto));
 
                 var Consulta3 = cgx.Select("alldepartamentosxlocacionsub");
-                lolo[0].Add("departamentos", crud.Consultajs(Consulta3, Objeto));
+                modelo[0].Add("departamentos", crud.Consultajs(Consulta3, Objeto));
 
                 var Consulta8 = cgx.Select("alldepartamentosxlocaciondividido");
-                lolo[0].Add("departamentosdiv", crud.Consultajs(Consulta8, Objeto));
+                modelo[0].Add("departamentosdiv", crud.Consultajs(Consulta8, Objeto));
 
                 var Consulta15 = cgx.Select("tipo_colaborador");
-                lolo[0].Add("tipocolaborador", crud.Consultajs(Consulta15, Objeto));
+                modelo[0].Add("tipocolaborador", crud.Consultajs(Consulta15, Objeto));
 
                 var Consulta11 = cgx.Select("allpersona");
-                lolo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
             }
             else if (name == "departamento")
             {
                 var Consulta4 = cgx.Select("allarea");
-                lolo[0].Add("areas", crud.Consultajs(Consulta4, Objeto));
+                modelo[0].Add("areas", crud.Consultajs(Consulta4, Objeto));
 
                 var Consulta11 = cgx.Select("allpersona");
-                lolo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
             }
             else if (name == "departamentosxlocacion")
             {
                 var Consulta5 = cgx.Select("sucursalesall");
-                lolo[0].Add("sucursales", crud.Consultajs(Consulta5, Objeto));
+                modelo[0].Add("sucursales", crud.Consultajs(Consulta5, Objeto));
 
                 var Consulta6 = cgx.Select("alldepartamentossub");
-                lolo[0].Add("departamentos", crud.Consultajs(Consulta6, Objeto));
+                modelo[0].Add("departamentos", crud.Consultajs(Consulta6, Objeto));
 
                 var Consulta11 = cgx.Select("allpersona");
-                lolo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
             }
             else if (name == "permisos")
             {
                 var Consulta11 = cgx.Select("tipo_internos");
-                lolo[0].Add("tipos_internos", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("tipos_internos", crud.Consultajs(Consulta11, Objeto));
 
                 var Consulta12 = cgx.Select("perfiles_activos");
-                lolo[0].Add("perfilesactivos", crud.Consultajs(Consulta12, Objeto));
+                modelo[0].Add("perfilesactivos", crud.Consultajs(Consulta12, Objeto));
 
                 var Consulta13 = cgx.Select("usuarios_activos");
-                lolo[0].Add("usuariosactivos", crud.Consultajs(Consulta13, Objeto));
+                modelo[0].Add("usuariosactivos", crud.Consultajs(Consulta13, Objeto));
 
                 var Consulta14 = cgx.Select("recursos_activos");
-                lolo[0].Add("recursosactivos", crud.Consultajs(Consulta14, Objeto));
+                modelo[0].Add("recursosactivos", crud.Consultajs(Consulta14, Objeto));
 
             }
             else if(name == "autorizadores" || name == "area" )
             {
                 // "autorizadores" and "area" share this branch and need only the person list.
                 var Consulta11 = cgx.Select("allpersona");
-                lolo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
 
             }
             else if (name == "dictaminadores")
             {
                 var Consulta11 = cgx.Select("allpersona");
-                lolo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta11, Objeto));
 
             }
             else if (name == "activos")
             {
                 var Consulta7 = cgx.Select("allpersona");
                 var Consulta9 = cgx.Select("allcategorias");
-                lolo[0].Add("persona", crud.Consultajs(Consulta7, Objeto));
-                lolo[0].Add("categoria", crud.Consultajs(Consulta9, Objeto));
+                modelo[0].Add("persona", crud.Consultajs(Consulta7, Objeto));
+                modelo[0].Add("categoria", crud.Consultajs(Consulta9, Objeto));
                 
                 var Consulta10 = cgx.Select("allubicaciones");
-                lolo[0].Add("ubicaciones", crud.Consultajs(Consulta10, Objeto));
+                modelo[0].Add("ubicaciones", crud.Consultajs(Consulta10, Objeto));
                 // Throws when the session has no "clave_interna" or it is not an integer, so this
                 // screen needs that session value set beforehand.
                 ViewBag.claveinterna = int.Parse(HttpContext.Session.GetString("clave_interna"));
@@ -126,12 +126,12 @@ namespace PELVANO.Controllers
                 Objeto = new JObject(new JProperty("id", id_per));
 
                 var ConsultaInternos = cgx.Select("personaindi");
-                lolo[0].Add("personaind", crud.Consultajs(ConsultaInternos, Objeto));
+                modelo[0].Add("personaind", crud.Consultajs(ConsultaInternos, Objeto));
             }
 
-            // The model is the one-element array, so the view reads its lists from lolo[0] under
+            // The model is the one-element array, so the view reads its lists from modelo[0] under
             // the keys added above. Names with no branch still render, with an empty dictionary.
-            return View("~/Views/Catalogos/Insertar/" + redirectUrl + ".cshtml", lolo);
+            return View("~/Views/Catalogos/Insertar/" + redirectUrl + ".cshtml", modelo);
         }
 
         public ActionResult Editar(string name, int id)
@@ -144,8 +144,8 @@ namespace PELVANO.Controllers
             ClassGetSelect cgx = new ClassGetSelect();
             ClassMetodos cmx = new ClassMetodos();
 
-            Dictionary<string, object>[] lolo = new Dictionary<string, object>[1];
-            lolo[0] = new Dictionary<string, object>();
+            Dictionary<string, object>[] modelo = new Dictionary<string, object>[1];
+            modelo[0] = new Dictionary<string, object>();
 
             // The same Objeto, carrying the record id, is passed to every lookup query below, so
             // lookup selects get an "id" property even when they do not use it.
@@ -160,29 +160,29 @@ namespace PELVANO.Controllers
                 Consulta = cgx.Select( "Activo");
             }
             var Select = cmx.Consultajs(Consulta, Objeto);
-            lolo[0].Add("edit", Select);
+            modelo[0].Add("edit", Select);
 
             if (name == "usuarios")
             {
                 ViewBag.key = Clases.Encrypt.Token();
 
                 var Consulta1 = cgx.Select("perfilesall");
-                lolo[0].Add("perfiles", cmx.Consultajs(Consulta1, Objeto));
+                modelo[0].Add("perfiles", cmx.Consultajs(Consulta1, Objeto));
 
                 var Consulta2 = cgx.Select("allpuestos");
-                lolo[0].Add("puestos", cmx.Consultajs(Consulta2, Objeto));
+                modelo[0].Add("puestos", cmx.Consultajs(Consulta2, Objeto));
 
                 var Consulta3 = cgx.Select("alldepartamentosxlocacionsub");
-                lolo[0].Add("departamentos", cmx.Consultajs(Consulta3, Objeto));
+                modelo[0].Add("departamentos", cmx.Consultajs(Consulta3, Objeto));
 
                 var Consulta4 = cgx.Select("alldepartamentosxlocaciondividido");
-                lolo[0].Add("departamentosdiv", cmx.Consultajs(Consulta4, Objeto));
+                modelo[0].Add("departamentosdiv", cmx.Consultajs(Consulta4, Objeto));
 
                 var Consulta5 = cgx.Select("tipo_colaborador");
-                lolo[0].Add("tipocolaborador", cmx.Consultajs(Consulta5, Objeto));
+                modelo[0].Add("tipocolaborador", cmx.Consultajs(Consulta5, Objeto));
 
                 var Consulta8 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta8, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta8, Objeto));
             }
             else if (name == "departamento")
             {
@@ -194,59 +194,59 @@ namespace PELVANO.Controllers
                 // queried with id 0.
                 var info = JArray.FromObject(Select["info"]);
 
-                int tamanioareluzar = info.Count;
+                int total = info.Count;
                 int padre = 0;
-                for (int i = 0; i < tamanioareluzar; i++)
+                for (int i = 0; i < total; i++)
                 {
                     padre = Convert.ToInt32(info[i]["area"]);
                 }
                
-                lolo[0].Add("areas", Select1);
+                modelo[0].Add("areas", Select1);
 
                 var Consulta2 = cgx.Select("departamentoall");
                 var Objeto2 = new JObject(new JProperty("id", padre));
-                lolo[0].Add("dep_padre", cmx.Consultajs(Consulta2, Objeto2));
+                modelo[0].Add("dep_padre", cmx.Consultajs(Consulta2, Objeto2));
 
                 var Consulta3 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
             }
             else if (name == "departamentosxlocacion")
             {
                 var Consulta1 = cgx.Select("sucursalesall");
-                lolo[0].Add("sucursales", cmx.Consultajs(Consulta1, Objeto));
+                modelo[0].Add("sucursales", cmx.Consultajs(Consulta1, Objeto));
 
                 var Consulta2 = cgx.Select("alldepartamentossub");
-                lolo[0].Add("departamentos", cmx.Consultajs(Consulta2, Objeto));
+                modelo[0].Add("departamentos", cmx.Consultajs(Consulta2, Objeto));
 
                 var Consulta3 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
             }
             else if(name == "autorizadores" || name == "area")
             {
                 var Consulta3 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta3, Objeto));
 
             }
             else if (name == "dictaminadores")
             {
                 var Consulta8 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta8, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta8, Objeto));
 
             }
             else if (name == "misactivos" || name == "tranasferencia_rechazada")
             {
                 var Consulta1 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta1, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta1, Objeto));
             }
             else if (name == "rechazados")
             {
                 var Consulta2 = cgx.Select("allpersona");
-                lolo[0].Add("persona", cmx.Consultajs(Consulta2, Objeto));
+                modelo[0].Add("persona", cmx.Consultajs(Consulta2, Objeto));
             }
             else if (name == "activosasignados" || name == "transferencias_entrada")
             {
                 var Consulta8 = cgx.Select("allubicaciones");
-                lolo[0].Add("ubicaciones", cmx.Consultajs(Consulta8, Objeto));
+                modelo[0].Add("ubicaciones", cmx.Consultajs(Consulta8, Objeto));
             }
             // The record id goes to the view through ViewBag.ident, apart from the model.
             ViewBag.ident = id;
@@ -254,7 +254,7 @@ namespace PELVANO.Controllers
             // Editar, Ver and Editarpermisos pass the dictionary itself as the model, while
             // Insertar passes the one-element array; views written for one action do not fit the
             // other.
-            return View("~/Views/Catalogos/Editar/" + name + ".cshtml", lolo[0]);
+            return View("~/Views/Catalogos/Editar/" + name + ".cshtml", modelo[0]);
         }
 
         public ActionResult Ver(string name, int id)
@@ -267,26 +267,26 @@ namespace PELVANO.Controllers
             ClassGetSelect cgx = new ClassGetSelect();
             ClassMetodos cmx = new ClassMetodos();
 
-            Dictionary<string, object>[] lolo = new Dictionary<string, object>[1];
-            lolo[0] = new Dictionary<string, object>();
+            Dictionary<string, object>[] modelo = new Dictionary<string, object>[1];
+            modelo[0] = new Dictionary<string, object>();
 
             JObject Objeto = new JObject(new JProperty("id", id));
 
 
             var Consulta = cgx.Select(name);
             var Select = cmx.Consultajs(Consulta, Objeto);
-            lolo[0].Add("edit", Select);
+            modelo[0].Add("edit", Select);
 
 
             ClassGetCatalogos cgc = new ClassGetCatalogos();
 
             // The asset's history goes to the view under "log".
             var Consulta12 = cgc.Catalogos("logactivo");
-            lolo[0].Add("log", cmx.Consultajs(Consulta12, new JObject(new JProperty("id_activo", id))));
+            modelo[0].Add("log", cmx.Consultajs(Consulta12, new JObject(new JProperty("id_activo", id))));
 
             ViewBag.ident = id;
 
-            return View("~/Views/Catalogos/ver/" + name + ".cshtml", lolo[0]);
+            return View("~/Views/Catalogos/ver/" + name + ".cshtml", modelo[0]);
         }
 
         public ActionResult Editarpermisos(string name, int id, int asing)
@@ -299,8 +299,8 @@ namespace PELVANO.Controllers
             ClassGetSelect cgx = new ClassGetSelect();
             ClassMetodos cmx = new ClassMetodos();
 
-            Dictionary<string, object>[] lolo = new Dictionary<string, object>[1];
-            lolo[0] = new Dictionary<string, object>();
+            Dictionary<string, object>[] modelo = new Dictionary<string, object>[1];
+            modelo[0] = new Dictionary<string, object>();
 
             // "asignacion" goes into the same parameter object as "id", so the main select and all
             // four lookup selects get both values.
@@ -310,22 +310,22 @@ namespace PELVANO.Controllers
             // The view name also selects which query loads the record under "edit".
             var Consulta = cgx.Select(name);
             var Select = cmx.Consultajs(Consulta, Objeto);
-            lolo[0].Add("edit", Select);
+            modelo[0].Add("edit", Select);
             var Consulta1 = cgx.Select("tipo_internos");
-            lolo[0].Add("tipos_internos", cmx.Consultajs(Consulta1, Objeto));
+            modelo[0].Add("tipos_internos", cmx.Consultajs(Consulta1, Objeto));
 
             var Consulta2 = cgx.Select("perfiles_activos");
-            lolo[0].Add("perfilesactivos", cmx.Consultajs(Consulta2, Objeto));
+            modelo[0].Add("perfilesactivos", cmx.Consultajs(Consulta2, Objeto));
 
             var Consulta3 = cgx.Select("usuarios_activos");
-            lolo[0].Add("usuariosactivos", cmx.Consultajs(Consulta3, Objeto));
+            modelo[0].Add("usuariosactivos", cmx.Consultajs(Consulta3, Objeto));
 
             var Consulta4 = cgx.Select("recursos_activos");
-            lolo[0].Add("recursosactivos", cmx.Consultajs(Consulta4, Objeto));
+            modelo[0].Add("recursosactivos", cmx.Consultajs(Consulta4, Objeto));
 
             ViewBag.ident = id;
 
-            return View("~/Views/Catalogos/Editar/" + name + ".cshtml", lolo[0]);
+            return View("~/Views/Catalogos/Editar/" + name + ".cshtml", modelo[0]);
         }
 
         /// <summary>

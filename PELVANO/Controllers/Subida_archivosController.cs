@@ -21,8 +21,8 @@ namespace PELVANO.Controllers
 
         private readonly IHostingEnvironment _environment;
         private static readonly string[] ExtensionesPermitidas = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp", ".pdf" };
-        public Subida_archivosController(IHostingEnvironment IHostingEnvironment){
-            _environment = IHostingEnvironment;
+        public Subida_archivosController(IHostingEnvironment environment){
+            _environment = environment;
         }
 
         [HttpPost,  DisableFormValueModelBinding]

@@ -18,13 +18,13 @@ namespace PELVANO.Controllers
         [HttpGet]
         public IActionResult Get()
         {
-            ClassMetodos datos = new ClassMetodos();
-            ClassGetSelect metodos = new ClassGetSelect();
-            string datosConsulta =  metodos.Select("selectvisitacces");
+            ClassMetodos metodos = new ClassMetodos();
+            ClassGetSelect select = new ClassGetSelect();
+            string datosConsulta =  select.Select("selectvisitacces");
             JObject jsonPasar = new JObject();
-            var elemHost = datos.Consultajs(datosConsulta, jsonPasar);
-            JArray ist =  JArray.FromObject(elemHost["info"]);
-            return new JsonResult(ist);
+            var resultado = metodos.Consultajs(datosConsulta, jsonPasar);
+            JArray visitas =  JArray.FromObject(resultado["info"]);
+            return new JsonResult(visitas);
         }
 
 

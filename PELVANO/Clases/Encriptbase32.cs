@@ -2,7 +2,7 @@ using System.Text;
 
 namespace PELVANO.Clases
 {
-    public class Encriptbase36
+    public class Encriptbase32
     {
         private const string Alfabeto = "ABCDEFGHIJKLMNOPQRSTUVWXYZ234567";
 
