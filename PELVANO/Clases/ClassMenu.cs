@@ -121,7 +121,7 @@ namespace PELVANO.Clases
                 {
                     //Respuesta
                     respuesta.Add("status", 0);
-                    respuesta.Add("info", "Error al generar el menu:" + ex.Message.ToString());
+                    respuesta.Add("info", "Error al generar el menu:" + ex.Message);
                 }
                 return respuesta;
             }
@@ -177,7 +177,7 @@ namespace PELVANO.Clases
                 {
                     //Respuesta
                     respuesta.Add("status", 0);
-                    respuesta.Add("info", "Error al generar el menu:" + ex.Message.ToString());
+                    respuesta.Add("info", "Error al generar el menu:" + ex.Message);
                 }
                  return respuesta;
             }

@@ -59,17 +59,13 @@ namespace PELVANO.Clases
             {
                 // All values go in as strings, whatever their JSON type, and the server converts
                 // them. Keys must carry the same "@" name used in the SQL.
-                parameters.Add(new MySqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parameters.Add(new MySqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             MySqlCommand cmdConsulta = new MySqlCommand(query);
             cmdConsulta.Parameters.AddRange(parameters.ToArray());
             DataTable dtData = new DataTable();
             int result = this.CargaTabla(cmdConsulta, out dtData);
             int status = 0;
-            Dictionary<string, object> arraylive = new Dictionary<string, object>
-            {
-                {"status", status.ToString()}
-            };
             JArray datos;
             // Any result other than 1 counts as failure, with "Sin registros" shown outward and
             // MensajeError kept for internal use.
@@ -78,12 +74,10 @@ namespace PELVANO.Clases
                 status = 1;
                 Dictionary<string, object>[] r = ClassMetodos.Arreglo(dtData);
                 datos = JArray.FromObject(r);
-                arraylive["status"] = 1;
             }
             else
             {
                 status = 0;
-                arraylive["status"] = 0;
                 datos = new JArray();
                 JObject info = new JObject
                 {
@@ -103,17 +97,13 @@ namespace PELVANO.Clases
             List<MySqlParameter> parameters = new List<MySqlParameter>();
             foreach (KeyValuePair<string, JToken> parametro in parametros)
             {
-                parameters.Add(new MySqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parameters.Add(new MySqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             MySqlCommand cmdConsulta = new MySqlCommand(query);
             cmdConsulta.Parameters.AddRange(parameters.ToArray());
             DataTable dtData = new DataTable();
             int result = this.CargaTabla(cmdConsulta, out dtData);
             int status = 0;
-            Dictionary<string, object> arraylive = new Dictionary<string, object>
-            {
-                {"status", status.ToString()}
-            };
             if (result == 1)
             {
                 status = 1;
@@ -121,7 +111,6 @@ namespace PELVANO.Clases
                 // so values keep their JSON types.
                 var serializedDataTable = JsonConvert.SerializeObject(dtData);
                 var datos = JArray.FromObject(JsonConvert.DeserializeObject<JArray>(serializedDataTable));
-                arraylive["status"] = 1;
                 return new Dictionary<string, object>
                 {
                     { "status", status },
@@ -131,7 +120,6 @@ namespace PELVANO.Clases
             else
             {
                 status = 0;
-                arraylive["status"] = 0;
                 JArray datos = new JArray();
                 JObject info = new JObject
                 {
@@ -151,7 +139,7 @@ namespace PELVANO.Clases
             List<SqlParameter> parameters = new List<SqlParameter>();
             foreach (KeyValuePair<string, JToken> parametro in parametros)
             {
-                parameters.Add(new SqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parameters.Add(new SqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             // Same as Consultajs, but for SQL Server through CargaTablamssql.
             SqlCommand cmdConsulta = new SqlCommand(query);
@@ -159,16 +147,11 @@ namespace PELVANO.Clases
             DataTable dtData = new DataTable();
             int result = this.CargaTablamssql(cmdConsulta, out dtData);
             int status = 0;
-            Dictionary<string, object> arraylive = new Dictionary<string, object>
-            {
-                {"status", status.ToString()}
-            };
             if (result == 1)
             {
                 status = 1;
                 var serializedDataTable = JsonConvert.SerializeObject(dtData);
                 var datos = JArray.FromObject(JsonConvert.DeserializeObject<JArray>(serializedDataTable));
-                arraylive["status"] = 1;
                 return new Dictionary<string, object>
                 {
                     { "status", status },
@@ -178,7 +161,6 @@ namespace PELVANO.Clases
             else
             {
                 status = 0;
-                arraylive["status"] = 0;
                 JArray datos = new JArray();
                 JObject info = new JObject
                 {
@@ -198,7 +180,7 @@ namespace PELVANO.Clases
             List<MySqlParameter> parameters = new List<MySqlParameter>();
             foreach (KeyValuePair<string, JToken> parametro in parametros)
             {
-                parameters.Add(new MySqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parameters.Add(new MySqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             MySqlCommand cmdConsulta = new MySqlCommand(query);
             cmdConsulta.Parameters.AddRange(parameters.ToArray());
@@ -206,20 +188,15 @@ namespace PELVANO.Clases
             int result = this.CargaTabla(cmdConsulta, out dtData);
             int status = 0;
             JArray datos = new JArray();
-            Dictionary<string, object> arraylive = new Dictionary<string, object> {
-                {"status", status.ToString()}
-            };
             if (result == 1)
             {
                 status = 1;
                 Dictionary<string, object>[] encabezado = ClassMetodos.GetDataTable(dtData);
                 datos = JArray.FromObject(encabezado);
-                arraylive["status"] = 1;
             }
             else
             {
                 status = 0;
-                arraylive["status"] = 0;
                 datos.Add(new JObject{
                     {"error", MensajeError}
                 });
@@ -244,11 +221,11 @@ namespace PELVANO.Clases
             List<SqlParameter> parametersv5 = new List<SqlParameter>();
             foreach (KeyValuePair<string, JToken> parametro in parametros)
             {
-                parametersv4.Add(new MySqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parametersv4.Add(new MySqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             foreach (KeyValuePair<string, JToken> parametro in parametros)
             {
-                parametersv5.Add(new SqlParameter(parametro.Key.ToString(), parametro.Value.ToString()));
+                parametersv5.Add(new SqlParameter(parametro.Key, parametro.Value.ToString()));
             }
             SqlCommand cmdConsulta = new SqlCommand(query);
             string query2 = objGetCatalogos.Catalogos("auditoria_activos");
@@ -264,9 +241,6 @@ namespace PELVANO.Clases
             int result2 = CargaTabla(cmdConsultav4, out dtData1);
             int status = 0;
             JArray datos = new JArray();
-            Dictionary<string, object> arraylive = new Dictionary<string, object> {
-                {"status", status.ToString()}
-            };
             var dtv4 = JsonConvert.SerializeObject(dtData1);
             var dtv5 = JsonConvert.SerializeObject(dtData);
             var json_dtv4 = JArray.FromObject(JsonConvert.DeserializeObject<JArray>(dtv4));
@@ -279,12 +253,12 @@ namespace PELVANO.Clases
             // Registrado column.
             for (int i = 0; i < lenghtv5; i++)
             {
-                string linea_v5 = ((JValue)json_dtv5[i]["Linea_Articuloen_Recepcion"]).ToString();
-                string articulo_v5 = ((JValue)json_dtv5[i]["ID_Articulo"]).ToString();
+                string linea_v5 = json_dtv5[i]["Linea_Articuloen_Recepcion"].ToString();
+                string articulo_v5 = json_dtv5[i]["ID_Articulo"].ToString();
                 for (int j = 0; j < lenghtv4; j++)
                 {
-                    string linea_v4 = ((JValue)json_dtv4[j]["Linea_Articuloen_Recepcion"]).ToString();
-                    string articulo_v4 = ((JValue)json_dtv4[j]["ID_Articulo"]).ToString();
+                    string linea_v4 = json_dtv4[j]["Linea_Articuloen_Recepcion"].ToString();
+                    string articulo_v4 = json_dtv4[j]["ID_Articulo"].ToString();
                     if (linea_v5 == linea_v4 && articulo_v5 == articulo_v4)
                     {
                         // Index i lines up with dtData.Rows because json_dtv5 was serialized from
@@ -300,12 +274,10 @@ namespace PELVANO.Clases
                 status = 1;
                 Dictionary<string, object>[] encabezado = ClassMetodos.GetDataTable(dtData);
                 datos = JArray.FromObject(encabezado);
-                arraylive["status"] = 1;
             }
             else
             {
                 status = 0;
-                arraylive["status"] = 0;
                 datos.Add(new JObject{
                     {"error", MensajeError}
                 });

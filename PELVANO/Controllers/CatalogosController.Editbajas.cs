@@ -43,10 +43,9 @@ namespace PELVANO.Controllers
             JObject c = datos;
             string sUpdate = UP.Update(catalogo);
            
-            Dictionary < string, dynamic > datosw = dt;
             if (dt["status"].ToString() == "1")
             {
-                JArray nf = JArray.FromObject(datosw["info"]);
+                JArray nf = JArray.FromObject(dt["info"]);
                 int resultado = int.Parse(nf[0]["editar"].ToString());
                 if (resultado == 1 && EsRecursoDelCatalogo(catalogo, recurso)){
                

@@ -31,12 +31,11 @@ namespace PELVANO.Controllers
                 int idperfil = int.Parse(HttpContext.Session.GetString("PERFILID"));
                 //consultando permisos
                 var dato = metodos.Permisos(idperfil, recurso);
-                var results = dato;
                 string code = Guid.NewGuid().ToString("N");
                 string newfilename ="";
                 if (dato["status"].ToString() == "1")
                 {
-                    JArray Datos = JArray.FromObject(results["info"]);
+                    JArray Datos = JArray.FromObject(dato["info"]);
                     var editar = int.Parse(Datos[0]["editar"].ToString());
                     if (editar == 1 && EsRecursoDelCatalogo(catalogo, recurso))
                     {
@@ -65,7 +64,7 @@ namespace PELVANO.Controllers
                             }
                         }
 
-                        JObject objetosql = (JObject)datos;
+                        JObject objetosql = datos;
                         var sql = update.Update(catalogo);
                       //AKI ACTUALIZANDO CONTRASEÑA
                                  string Contrasena= datos["passworud"].ToString();

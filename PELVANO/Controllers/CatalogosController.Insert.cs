@@ -36,7 +36,7 @@ namespace PELVANO.Controllers
             if (resultado["status"].ToString() == "1")
             {
                 JArray info = JArray.FromObject(resultado["info"]);
-                int perm = int.Parse((info[0]["agregar"]).ToString());
+                int perm = int.Parse(info[0]["agregar"].ToString());
                 if (perm == 1 && EsRecursoDelCatalogo(catalogo, recurso))
                 {
                     datos.Remove("catalogo");

@@ -35,10 +35,8 @@ namespace PELVANO.Controllers
             int perfilid = int.Parse(HttpContext.Session.GetString("PERFILID"));
             int clave_interna = int.Parse(HttpContext.Session.GetString("clave_interna"));
 
-            Dictionary<string, object> data = new Dictionary<string, object>();
-            data = CMT.Permisos(perfilid, recurso);
+            Dictionary<string, object> data = CMT.Permisos(perfilid, recurso);
 
-            Dictionary<string, object> dataP = data;
             string id = datos["colaborador"];
 
            
@@ -47,7 +45,7 @@ namespace PELVANO.Controllers
                     {
                         // Only the first permission row is read; an empty "info" array throws
                         // here.
-                        JArray permisos = JArray.FromObject(dataP["info"]);
+                        JArray permisos = JArray.FromObject(data["info"]);
                         int agregar = int.Parse(permisos[0]["agregar"].ToString());
 
 
@@ -65,7 +63,7 @@ namespace PELVANO.Controllers
                             string descripcion = datos["descripcion"];
                             // This is the same object as datos, so the fields set on datos below
                             // still reach the insert.
-                            JObject jsonDatoscolaboradores = (JObject)datos;
+                            JObject jsonDatoscolaboradores = datos;
 
                             JObject queryc = new JObject(
                                 new JProperty("persona_id", id)
@@ -88,7 +86,7 @@ namespace PELVANO.Controllers
 
                             // The asset counts as self-assigned when the employee's clave_interna
                             // matches the session's, not when the user ids match.
-                            if (clave_interna.ToString() ==clavecolaborador.ToString() )
+                            if (clave_interna.ToString() ==clavecolaborador )
                             {//si es el mismo usuario
                                 // Self-assigned assets go to the "autoactivo" insert, whatever
                                 // catalog the request named.

@@ -25,14 +25,13 @@ namespace PELVANO.Controllers
             int usuarioid = int.Parse(this.HttpContext.Session.GetString("USERID"));      
             int idperfil = int.Parse(this.HttpContext.Session.GetString("PERFILID"));        
             Dictionary<string, object> result = met.Permisos(idperfil, recursoid);
-            Dictionary<string, object> permiso = result;
             string guid = Guid.NewGuid().ToString("N");
             string id = "";
 
             if (result["status"].ToString() == "1")
             {
                
-               JArray infopermisos =  JArray.FromObject(permiso["info"]);
+               JArray infopermisos =  JArray.FromObject(result["info"]);
                int agregarpermiso = int.Parse(infopermisos[0]["agregar"].ToString());
 
                 if(agregarpermiso == 1 && EsRecursoDelCatalogo(catalogo, recursoid))
@@ -48,8 +47,8 @@ namespace PELVANO.Controllers
                     if(countfile > 0){
                      string nameimg = datos.nameimg;
                      string nameoldfile = Path.GetFileName(nameimg);
-                    string fileName = Path.Combine(_environment.WebRootPath, "uploads", "temp", nameoldfile.ToString());
-                    string newfile = Path.Combine(_environment.WebRootPath, "img", "usuarios", nameoldfile.ToString());
+                    string fileName = Path.Combine(_environment.WebRootPath, "uploads", "temp", nameoldfile);
+                    string newfile = Path.Combine(_environment.WebRootPath, "img", "usuarios", nameoldfile);
                     System.IO.File.Move(fileName, newfile);
                     }
 

@@ -19,8 +19,6 @@ namespace PELVANO.Controllers
                 return NotFound();
             }
 
-            string redirectUrl = name;
-
             //Variable para almacenar la consulta que se enviara
             JObject Objeto = new JObject();
 
@@ -131,7 +129,7 @@ namespace PELVANO.Controllers
 
             // The model is the one-element array, so the view reads its lists from modelo[0] under
             // the keys added above. Names with no branch still render, with an empty dictionary.
-            return View("~/Views/Catalogos/Insertar/" + redirectUrl + ".cshtml", modelo);
+            return View("~/Views/Catalogos/Insertar/" + name + ".cshtml", modelo);
         }
 
         public ActionResult Editar(string name, int id)
@@ -340,13 +338,11 @@ namespace PELVANO.Controllers
             }
 
             // No query runs here; this only renders the delete confirmation view for the catalog.
-            var redirectUrl = catalogo;
-
             ViewBag.ident = id;
             ViewBag.catalogo = catalogo;
             ViewBag.consulta = consulta;
             ViewBag.recurso = recurso;
-            return View("~/Views/Catalogos/Eliminar/" + redirectUrl + ".cshtml");
+            return View("~/Views/Catalogos/Eliminar/" + catalogo + ".cshtml");
         }
 
         /// <summary>

@@ -40,8 +40,6 @@ namespace PELVANO.Controllers
             string clave_encrip2 = Encrypt.DecriptedAES(tokenAPI, clave_encrip);
             var claveSend = Encrypt.EncryptString(clave_encrip2, "ENCRYPTION_KEY_PLACEHOLDER");
 
-            string clave = HashPasswordUsingPBKDF2(clave_encrip2);
-            var no2han = BCrypt.Net.BCrypt.HashPassword(clave_encrip2, BCrypt.Net.SaltRevision.Revision2B);
 
             
 
@@ -49,8 +47,7 @@ namespace PELVANO.Controllers
             var jsonSend = new JObject();
             jsonSend.Add("@usuario", usuario);
             jsonSend.Add("@password", claveSend);
-            JObject respuestaLogin = jsonSend;
-            dynamic resultados = metodos.Consulta(datosConsulta, respuestaLogin);
+            dynamic resultados = metodos.Consulta(datosConsulta, jsonSend);
 
 
             if (int.Parse(resultados["status"].ToString()) > 0)

@@ -27,10 +27,8 @@ namespace PELVANO.Controllers
 
         [HttpPost,  DisableFormValueModelBinding]
         public IActionResult Uploadfile() {
-            var request = Request.HttpContext;
 
             
-            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
 
             string fileName = string.Empty;
             string v_targetPath ;
@@ -39,7 +37,6 @@ namespace PELVANO.Controllers
             long length = 0;
             string nameFile ="";
 
-            dynamic form = this.HttpContext.Request.Form;
              
            
 
@@ -54,7 +51,6 @@ namespace PELVANO.Controllers
                 if (this.HttpContext.Request.Form.Files != null)  { 
                     IFormFileCollection files = this.HttpContext.Request.Form.Files;
                  var uploadedFile = string.Empty;
-                var uploadedFilePreviouSize = string.Empty;
 
                 foreach (var item in files)
                 {
@@ -74,7 +70,6 @@ namespace PELVANO.Controllers
                         {
                             return new JsonResult(new JObject { ["status"] = 0, ["info"] = "Tipo de archivo no permitido: " + v_extensionfile });
                         }
-                        string v_urlArchivo = System.IO.Path.GetDirectoryName(item.FileName);
 
 
 

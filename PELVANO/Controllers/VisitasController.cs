@@ -49,7 +49,7 @@ namespace PELVANO.Controllers
         ClassMetodos metodos = new ClassMetodos();
             ClassGetUpdate datosC = new ClassGetUpdate();
             string datosConsulta = datosC.Update("visitasupapi");
-            Dictionary<string, dynamic> total = metodos.Consultajs(datosConsulta, datos);
+            metodos.Consultajs(datosConsulta, datos);
 
             
 
@@ -60,7 +60,7 @@ namespace PELVANO.Controllers
         {
             ClassMetodos metodos = new ClassMetodos();
             ClassGetDelete datosC = new ClassGetDelete();
-            Dictionary<string, dynamic> total = metodos.Consultajs(datosC.Delete("visitas"), new JObject(new JProperty("ident", id)));
+            metodos.Consultajs(datosC.Delete("visitas"), new JObject(new JProperty("ident", id)));
         }
 
 
