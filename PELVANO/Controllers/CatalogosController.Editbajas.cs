@@ -96,7 +96,7 @@ namespace PELVANO.Controllers
                         string pdfFolder = Path.Combine(Path.Combine(_environment.WebRootPath, "uploads"), "pdf");
                         string x = Path.Combine(tempFolder, TD[y]["imgname"].ToString());
                         string n = Path.Combine(pdfFolder, TD[y]["imgname"].ToString());
-                        if (!IsPathInsideFolder(tempFolder, x) || !IsPathInsideFolder(pdfFolder, n))
+                        if (!EstaDentroDeCarpeta(tempFolder, x) || !EstaDentroDeCarpeta(pdfFolder, n))
                         {
                             continue;
                         }
@@ -127,12 +127,6 @@ namespace PELVANO.Controllers
                 
             };
             return Json(dt);
-        }
-
-        private static bool IsPathInsideFolder(string baseFolder, string path)
-        {
-            string root = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
         }
     }
 }
