@@ -27,7 +27,7 @@ namespace PELVANO.Controllers
                 int perfilid = int.Parse(datos["perfil"].ToString());
                 int imagenqruser = int.Parse(datos["imagenqruser"].ToString());
                 int userid = int.Parse(datos["id"].ToString());
-                int usuarioid = int.Parse(HttpContext.Session.GetString("USERID"));
+                int user = int.Parse(HttpContext.Session.GetString("USERID"));
                 int idperfil = int.Parse(HttpContext.Session.GetString("PERFILID"));
                 //consultando permisos
                 var dato = metodos.Permisos(idperfil, recurso);
@@ -41,7 +41,7 @@ namespace PELVANO.Controllers
                     {
                         datos.Remove("catalogo");
                         datos.Remove("recurso");
-                        datos["user"] = usuarioid;
+                        datos["user"] = user;
                         datos["nameimgqr"] = newfilename;
                         string imagenbase64 = datos["imagen"].Value;
 
@@ -78,24 +78,23 @@ namespace PELVANO.Controllers
                         dato = metodos.Consultatablas(sql,objetosql);
                         if (int.Parse(dato["status"].ToString()) == 1)
                         {
-                            int idusuario = userid;
                             var sql2 = update.Update("usuariosperfiles");
                            
                             JObject datou = new JObject();
-                            datou["idUsuarios"] = idusuario;
+                            datou["idUsuarios"] = userid;
                             datou["idPerfiles"] = perfilid;
-                            datou["user"] = usuarioid;
+                            datou["user"] = user;
                             dato = metodos.Consultatablas(sql2, datou);
 
                             if(imagenqruser ==0){
                                  newfilename = ClassCodigoQR.SHA1HashStringForUTF8String(code) + GenerateId().ToString() + ".png";
-                                 var datosqr = Encriptbase32.EncodeAsBase32String(idusuario.ToString(), true);
+                                 var datosqr = Encriptbase32.EncodeAsBase32String(userid.ToString(), true);
                                 var url = "http://sic.example/buscar/usuario/" + WebUtility.UrlEncode(datosqr);
                                 var fileqr = Path.Combine(_environment.WebRootPath, "img", "usuariosqr", newfilename);
                                       
 
                                 JObject qr = new JObject();
-                                qr["id_usuario"] = idusuario;
+                                qr["id_usuario"] = userid;
                                 qr["codqr"] = datosqr;
                                 qr["imagenqr"] = newfilename;
                                 qr["urlqr"] = url;

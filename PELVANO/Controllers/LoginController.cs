@@ -34,7 +34,6 @@ namespace PELVANO.Controllers
             ClassMenu classMenu = new ClassMenu();
             string usuario = datos["usuario"];
             string clave_encrip = datos["password"];
-            var output = new Dictionary<string, dynamic>();
             var tokenAPI = Encrypt.Token();
 
             string clave_encrip2 = Encrypt.DecriptedAES(tokenAPI, clave_encrip);
